@@ -9,7 +9,6 @@ using iTextSharp.text;
 using iTextSharp.text.pdf;
 
 using MyHid = Hid.MyHids;
-using Translate = NetProwler.ResManager;
 using Prowler;
 
 
@@ -297,6 +296,41 @@ namespace NetProwler
             else
                 hardware_type_E = false;
 
+        }
+
+        /// <summary>
+        /// Shows the hardware type that ReadTypeFromNetProwler found, C or E, in the status strip.
+        /// </summary>
+        void updateVersion()
+        {
+            string type = hardware_type_C ? "C" : (hardware_type_E ? "E" : "?");
+            toolStripStatusLabel1.Text = string.Format("{0} {1} {2}", Net_Prowler[Language], type, Detect[Language]);
+        }
+
+        /// <summary>
+        /// Looks for the unit (myVendorID, product 3) among the HID devices, opens it and shows the
+        /// result in the status strip.
+        /// </summary>
+        bool FindTheProwlerHid()
+        {
+            myDevicePathName = MyHid.FindDevice(myVendorID, 0x0003);
+            hidHandle = readHandle = writeHandle = MyHid.Open(myDevicePathName);
+            bool found = !hidHandle.IsInvalid;
+            toolStripStatusLabel1.Text = found ? Net_Prowler[Language] + " " + Detect[Language] : No_Net_Prowler_Detected[Language];
+            return found;
+        }
+
+        /// <summary>
+        /// Sends one output report: the report ID (0), then the bytes given. A failed write means
+        /// the unit is gone, so it is looked for again next time.
+        /// </summary>
+        void WriteToUSB(byte[] data)
+        {
+            byte[] outputReportBuffer = new byte[MyHid.Capabilities.OutputReportByteLength];
+            Array.Copy(data, 0, outputReportBuffer, 1, Math.Max(0, Math.Min(data.Length, outputReportBuffer.Length - 1)));
+            Hid.OutputReportViaInterruptTransfer output_report = new Hid.OutputReportViaInterruptTransfer();
+            if (!output_report.Write(ref outputReportBuffer, writeHandle))
+                myDeviceDetected = false;
         }
 
         /// <summary>

@@ -787,6 +787,17 @@ namespace NetProwler
 
 
 
+      /// <summary>
+      /// panel1 lies over the unit screen at (X, Y), so the screen is drawn shifted to its origin.
+      /// The exported images are taken from panel1.
+      /// </summary>
+      private void panel1_Paint(object sender, PaintEventArgs e)
+      {
+            Graphics graphicsObj = e.Graphics;
+            graphicsObj.TranslateTransform(-X, -Y);
+            Paint_image(ref graphicsObj);
+      }
+
 		private void FileSelectValue_SelectedIndexChanged(object sender, EventArgs e)
         {
 			Get_File_Directory();

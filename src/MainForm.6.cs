@@ -289,6 +289,21 @@ namespace NetProwler
 
         }
 
+        /// <summary>
+        /// Tells whether the chosen .cyacd fits the hardware type that ReadTypeFromNetProwler found.
+        /// A file's type is the last letter of its name before ".cyacd" (C or E). A mismatch is
+        /// shown in a message with showMessage and written to the status log without.
+        /// </summary>
+        private bool matchesHardwareVersion(bool showMessage)
+        {
+            if (!Cyacd_found) return true;
+            string name = Path.GetFileNameWithoutExtension(Chosen_File_Cyacd).ToUpperInvariant();
+            if ((name.EndsWith("C") && hardware_type_C) || (name.EndsWith("E") && hardware_type_E)) return true;
+            if (showMessage) MessageBox.Show(Firmware_missmatch_with_Net_Prowler_type[Language]);
+            else updateStatusLog(Firmware_missmatch_with_Net_Prowler_type[Language]);
+            return false;
+        }
+
         public void Do_Update()
         {
             ReturnCodes status = ReturnCodes.CYRET_SUCCESS;
@@ -481,7 +496,7 @@ namespace NetProwler
                 System.Threading.Thread.Sleep(1000);
                 System.Windows.Forms.Application.DoEvents();
                 
-                Document document = new Document(PageSize.LETTER, 0, 0, 0, 0);
+                Document document = new Document(PageSize.Letter, 0, 0, 0, 0);
 
                 
                 PdfWriter writer = PdfWriter.GetInstance(document, new
@@ -548,7 +563,7 @@ namespace NetProwler
 
   						get_next_image((byte)i);
 
-                        iTextSharp.text.Image gif = iTextSharp.text.Image.GetInstance("temp.jpg");
+                        iTextSharp.text.Image gif = iTextSharp.text.Image.GetInstance(Path.GetFullPath("temp.jpg"));
                         gif.ScaleToFit(180f, 270f);
                         // SetAbsolutePosition takes x then y from the bottom. Here tmp_ypos is the
                         // horizontal column (10, 215, 420) and ypos is converted to a bottom-up y.
@@ -593,6 +608,60 @@ namespace NetProwler
         }
 
         /*
+         * Results files: programBufferMaxAddress bytes of programBuffer (the directory), then all
+         * of ListBuffer (the network lists), as the unit keeps them.
+         */
+        private const string ResultsFileFilter = "Results File|*.dat|All Files|*.*";
+
+        private void openFileToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            openFileDialog1.Title = Open_File[Language];
+            openFileDialog1.FileName = "";
+            openFileDialog1.Filter = ResultsFileFilter;
+            if (openFileDialog1.ShowDialog() == DialogResult.OK)
+            {
+                FileInputBuffer = File.ReadAllBytes(openFileDialog1.FileName);
+                Array.Clear(programBuffer, 0, programBuffer.Length);
+                Array.Clear(ListBuffer, 0, ListBuffer.Length);
+                Array.Copy(FileInputBuffer, programBuffer, Math.Min(FileInputBuffer.Length, programBufferMaxAddress));
+                if (FileInputBuffer.Length > programBufferMaxAddress)
+                    Array.Copy(FileInputBuffer, programBufferMaxAddress, ListBuffer, 0, Math.Min(FileInputBuffer.Length - programBufferMaxAddress, ListBuffer.Length));
+                Changed = false;
+                Display_files();
+                if (FileSelectValue.Items.Count != 0)
+                    FileSelectValue.SelectedIndex = 0;
+            }
+        }
+
+        private void saveFileToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            SaveFile(true);
+        }
+
+        /// <summary>
+        /// With askFileName, asks for a file name, writes the results file there and clears
+        /// Changed. Without it, the results are only marked as not saved, so that closing the
+        /// program asks again.
+        /// </summary>
+        private void SaveFile(bool askFileName)
+        {
+            Changed = true;
+            if (!askFileName) return;
+            saveFileDialog1.Title = Save_File[Language];
+            saveFileDialog1.Filter = ResultsFileFilter;
+            saveFileDialog1.FileName = "Test Results.dat";
+            if (saveFileDialog1.ShowDialog() == DialogResult.OK)
+            {
+                using (FileStream results = new FileStream(saveFileDialog1.FileName, FileMode.Create))
+                {
+                    results.Write(programBuffer, 0, programBufferMaxAddress);
+                    results.Write(ListBuffer, 0, ListBuffer.Length);
+                }
+                Changed = false;
+            }
+        }
+
+        /*
 		 * Help Manual
 		 * 
 		 */
@@ -613,6 +682,11 @@ namespace NetProwler
             }
         }
 
+        private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            MessageBox.Show(Application.ProductName + " " + Application.ProductVersion, About[Language]);
+        }
+
 
         /*
 * Create csv file with log contents
@@ -624,6 +698,53 @@ namespace NetProwler
         {
 
             SaveCSV();
+        }
+
+        /// <summary>
+        /// Writes the selected tests, one row each: name, type as the test list names it, the
+        /// verdict and the lengths their screens show. A list test gives a row per device instead,
+        /// from Display_List_CSV.
+        /// </summary>
+        private void SaveCSV()
+        {
+            SaveFileDialog save_csv = new SaveFileDialog();
+            save_csv.Title = Create_CSV_Report[Language];
+            save_csv.Filter = "CSV|*.csv";
+            save_csv.FileName = "Test Results.csv";
+            if ((save_csv.ShowDialog() != DialogResult.OK) || (FileSelectValue.Items.Count == 0))
+                return;
+            Func<string, string> field = text => "\"" + text.Trim().Replace("\"", "\"\"") + "\"";
+            using (StreamWriter csv = new StreamWriter(save_csv.FileName))
+            {
+                for (int i = 0; i < FileSelectValue.Items.Count; i++)
+                {
+                    if (!FileSelectValue.GetSelected(i)) continue;
+                    restore_file_data((byte)i);
+                    string row = field(TestName.Text) + "," + field(FileSelectValue.Items[i].ToString().Split('\t')[0]);
+                    if ((Data_modes & 7) == 4)
+                    {
+                        Display_List_CSV();
+                        foreach (object device in ListSelectValue.Items.Cast<object>().Skip(1))
+                            csv.WriteLine(row + "," + string.Join(",", device.ToString().Split('\t').Select(field)));
+                        continue;
+                    }
+                    // The verdict and the lengths are those MainForm_Paint draws for the test.
+                    bool cable = (Data_modes & 7) == 2 && !vshort;
+                    bool verdict = ((Data_modes & 7) == 1 && pair1_length != 0) || (cable && (remote_found || ID_found == 0));
+                    if (verdict) row += "," + field((Data_modes & 16) != 0 ? FAIL[Language] : PASS[Language]);
+                    else row += ",";
+                    float[] lengths = (Data_modes & 7) == 1 ? new[] { pair1_length } : !cable ? new float[0]
+                        : Voice_mode ? new[] { pair1_length, pair2_length, pair3_length } : new[] { pair1_length, pair2_length, pair3_length, pair4_length };
+                    for (int pair = 0; pair < lengths.Length; pair++)
+                    {
+                        if (pair == 1 && !remote_found && ID_found == 1) row += "," + field("-------");
+                        else if (meters) row += "," + field(string.Format("{0:f1} m", lengths[pair] * 0.3048));
+                        else row += "," + field(string.Format("{0:f1} {1}", lengths[pair], ft[Language]));
+                    }
+                    csv.WriteLine(row);
+                }
+            }
+            restore_file_data((byte)FileSelectValue.SelectedIndex);
         }
 
         /*
@@ -1055,9 +1176,8 @@ namespace NetProwler
         {
             buttonConnect.Enabled = false;
             string sCmd = buttonConnect.Text;
-            // Compares the button text against English words, so it matches only while the text is
-            // "Connect" or "Disconnect". Refresh_Language sets the text to Connect[Language].
-            if (sCmd.Equals("connect", StringComparison.CurrentCultureIgnoreCase))
+            // Decided by connectStatus, not by the button text, which Refresh_Language translates.
+            if (!connectStatus)
             {
                 if (dstIpAddresst.Text == "" || dstPort.Text == "")
                 {
@@ -1095,7 +1215,7 @@ namespace NetProwler
                     MessageBox.Show(str);
                 }
             }
-            else if (sCmd.Equals("Disconnect", StringComparison.CurrentCultureIgnoreCase))
+            else
             {
                 dstIpAddresst.Enabled = true;
                 dstPort.Enabled = true;
@@ -1233,11 +1353,13 @@ namespace NetProwler
         private void start_Renamed_Click(object sender, EventArgs e)
         {
             string sCmd = start_Renamed.Text;
-            if (sCmd.Equals(START, StringComparison.CurrentCultureIgnoreCase))
+            // A run is going on from start() until stop() enables the transport choice again;
+            // the button text is not used, as Refresh_Language translates it.
+            if (udp.Enabled)
             {
                 start();
             }
-            else if (sCmd.Equals(ABORT, StringComparison.CurrentCultureIgnoreCase))
+            else
             {
                 abort();
             }

@@ -187,6 +187,14 @@ namespace NetProwler
             startThroughput();
         }
 
+        /// <summary>
+        /// Shows where an exception was caught and what failed.
+        /// </summary>
+        private void HandleException(string where, System.Exception e)
+        {
+            MessageBox.Show(where + "\r\n" + e.Message, e.GetType().Name);
+        }
+
         private int MaxData
         {
             get
@@ -592,7 +600,7 @@ namespace NetProwler
                 System.Threading.Thread.Sleep(1000);
                 Application.DoEvents();
                 Paint_enable = false;
-                iTextSharp.text.Document doc = new iTextSharp.text.Document(iTextSharp.text.PageSize.LETTER, 20, 20, 20, 20);
+                iTextSharp.text.Document doc = new iTextSharp.text.Document(iTextSharp.text.PageSize.Letter, 20, 20, 20, 20);
                 // FileMode.Create overwrites an existing file of that name.
                 iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, new FileStream(saveFileDialog.FileName, FileMode.Create));
 
@@ -962,6 +970,19 @@ namespace NetProwler
                 }
             }
             base.Dispose(disposing);
+        }
+
+        /// <summary>
+        /// Closes what the program opened: the tester's sockets, the unit's handles and the USB
+        /// device list.
+        /// </summary>
+        private void Shutdown()
+        {
+            Shutdown_Control_Socket();
+            Shutdown_Data_Socket();
+            Shutdown_Sever_Socket();
+            if (hidHandle != null) hidHandle.Close();
+            if (usbHIDDevices != null) usbHIDDevices.Dispose();
         }
 
 

@@ -13,7 +13,6 @@ using CyUSB;
 
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using iTextSharp.text.pdf.parser;
 
 namespace NetProwler
 {
@@ -95,8 +94,26 @@ namespace NetProwler
         private IAsyncResult serverSocket_result;
         public AsyncCallback serverSocket_pfnCallBack;
         public Socket serverSocket;
+        public byte[] RX_PKT = new byte[PKT_SIZE];
+        /// <summary>
+        /// The tester's packet size, from its CMD_MANUAL_THRPUT_START; PKT_SIZE until then.
+        /// </summary>
+        public int packetSize = PKT_SIZE;
+        public volatile int Packet_count;
+        public int totalDataSize = Convert.ToInt32(DEFAULT_DATA_SIZE_KB);
+        private byte transport_type = UDP;
+        private bool connectStatus = false;
+        private sbyte[] TX_LED_PKT = { (sbyte)RX_LED_CTRL, 0 };
         //for Firmware Update Code
         public CyHidDevice BootloaderHIDDevice;
+        private Bootloader_Utils.CyBtldr_CommunicationsData comm_data;
+        private USBDeviceList usbHIDDevices;
+        /// <summary>
+        /// 0x27D6. The unit is product 3 in normal mode and product 4 in its bootloader.
+        /// </summary>
+        private Int32 myVendorID = 10198;
+        private string Chosen_File_Cyacd = "";
+        private bool Waiting_for_bootloader = false;
         private bool Cyacd_found = false;
         /// <summary>
         /// This is a count of lines, starting at zero until a file is loaded.
@@ -132,6 +149,25 @@ namespace NetProwler
         private const UInt16 LIST_SIZE = (MAX_FILES * LIST_ENTRY_SIZE);
 
         private UInt16 Number_of_files;
+        private UInt16 File_size = FILE_SIZE;
+        private UInt16[] File_Numbers = new UInt16[MAX_FILES];
+
+        // The test shown, as restore_file_data decodes it
+        private byte[] x_val = new byte[9];
+        private byte[] Split_wire = new byte[9];
+        private float pair1_length;
+        private float pair2_length;
+        private float pair3_length;
+        private float pair4_length;
+        private float RJ45_NVP;
+        private float Coax_NVP;
+        private byte ID_found;
+        private bool Pair_order;
+        private bool Wire_Type;
+        private bool Wshort;
+        private bool Voice_mode;
+        private bool vshort;
+        private bool meters;
 
         private byte cable_mode_display;
         private byte coax_mode_display;
@@ -193,6 +229,27 @@ namespace NetProwler
 
         private short X;
         private short Y;
+
+        // Wire positions on the unit screen, set by Setup_wire_positions
+        private int[] posx = new int[10];
+        private int[] Rposx = new int[10];
+        private int[] Bposx = new int[10];
+        private int[] Mposx = new int[10];
+        private int[] Sposx = new int[10];
+        private int[] Tposx = new int[9];
+        private int[] Twposx = new int[9];
+
+        // The unit's icons: no art exists, so each is the same blank placeholder
+        private static readonly System.Drawing.Bitmap BlankArt = new System.Drawing.Bitmap(1, 1);
+        private System.Drawing.Bitmap BatteryLevel1 = BlankArt, BlueLeftRightArrows = BlankArt, BlueRightArrow = BlankArt,
+            BlueUPdownArrows = BlankArt, CableTestWhite = BlankArt, Clock = BlankArt, CoaxBlack = BlankArt, CoaxBlackSmall = BlankArt,
+            CoaxMedium = BlankArt, CoaxWhite = BlankArt, FileOpen = BlankArt, HomeBlack = BlankArt, LightBulb = BlankArt, Link = BlankArt,
+            LinkBlinkWhite = BlankArt, Loopwhite = BlankArt, NetworkBlack = BlankArt, PhoneBlack = BlankArt, PhoneWhite = BlankArt,
+            Power = BlankArt, RJ45Black = BlankArt, RJ45white = BlankArt, Ruler = BlankArt, SaveYellow = BlankArt,
+            Search_network_white = BlankArt, SetupBlack = BlankArt, SetupWhite = BlankArt, SmallCheckMark = BlankArt,
+            SystemInspection = BlankArt, ToneBlack = BlankArt, ToneWhite = BlankArt, Warning = BlankArt, Xmark = BlankArt,
+            cabletest = BlankArt, carriagereturn = BlankArt, checkmark = BlankArt, checkmarkorange = BlankArt, checkport = BlankArt,
+            favorite = BlankArt, ping_white = BlankArt, port2switch = BlankArt, search_network_black = BlankArt;
 
         private System.Drawing.Rectangle myRectangle;
         private System.Drawing.Rectangle MidRectangle;
@@ -283,6 +340,30 @@ namespace NetProwler
         private System.Drawing.Font myFont2;
         private System.Drawing.Font myFont3;
 
+        private System.Drawing.Pen myPen1 = new System.Drawing.Pen(System.Drawing.Color.Black, 2);
+        private System.Drawing.Pen myPen2 = new System.Drawing.Pen(System.Drawing.Color.White, 1);
+        private System.Drawing.Pen myPen3 = new System.Drawing.Pen(System.Drawing.Color.DarkBlue, 2);
+        private System.Drawing.Pen myPen4 = new System.Drawing.Pen(System.Drawing.Color.White, 2);
+        private System.Drawing.Pen myPen5 = new System.Drawing.Pen(System.Drawing.Color.Black, 1);
+        private System.Drawing.Pen myPenBlack = new System.Drawing.Pen(System.Drawing.Color.Black, 4);
+        private System.Drawing.Pen myPenBrown = new System.Drawing.Pen(System.Drawing.Color.Brown, 4);
+        private System.Drawing.Pen myPenDarkBlue = new System.Drawing.Pen(System.Drawing.Color.Blue, 4);
+        private System.Drawing.Pen myPenDarkGreen = new System.Drawing.Pen(System.Drawing.Color.DarkGreen, 4);
+        private System.Drawing.Pen myPenMulti = new System.Drawing.Pen(System.Drawing.Color.Black, 4);
+        private System.Drawing.Pen myPenOrange = new System.Drawing.Pen(System.Drawing.Color.Orange, 4);
+        private System.Drawing.Pen myPenRed = new System.Drawing.Pen(System.Drawing.Color.Red, 2);
+        // Drawn over a coloured wire, it leaves the stripes of its white conductor
+        private System.Drawing.Pen myPenWhite = new System.Drawing.Pen(System.Drawing.Color.White, 2) { DashPattern = new float[] { 2, 2 } };
+        private System.Drawing.Pen myPenthinRed = new System.Drawing.Pen(System.Drawing.Color.Red, 1);
+        private System.Drawing.SolidBrush myBrushBlack = new System.Drawing.SolidBrush(System.Drawing.Color.Black);
+        private System.Drawing.SolidBrush myBrushBrown = new System.Drawing.SolidBrush(System.Drawing.Color.Brown);
+        private System.Drawing.SolidBrush myBrushDarkBlue = new System.Drawing.SolidBrush(System.Drawing.Color.DarkBlue);
+        private System.Drawing.SolidBrush myBrushDarkGreen = new System.Drawing.SolidBrush(System.Drawing.Color.DarkGreen);
+        private System.Drawing.SolidBrush myBrushDarkRoyalBlue = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(0, 35, 102));
+        private System.Drawing.SolidBrush myBrushOrange = new System.Drawing.SolidBrush(System.Drawing.Color.DarkOrange);
+        private System.Drawing.SolidBrush myBrushRed = new System.Drawing.SolidBrush(System.Drawing.Color.Red);
+        private System.Drawing.SolidBrush myBrushWhite = new System.Drawing.SolidBrush(System.Drawing.Color.White);
+
         #endregion FONT DEFINES
 
         #region GRAPHICS OBJ
@@ -296,6 +377,22 @@ namespace NetProwler
 
         #region Globals
         private UInt16 programBufferMaxAddress;
+        /// <summary>
+        /// The unit screen is only drawn while this is true; transfers and exports turn it off.
+        /// </summary>
+        private bool Paint_enable = true;
+        private bool ListReadMode = false;
+        private UInt32 ReadCount = 0;
+        private int segment;
+        /// <summary>
+        /// Index into the language tables: 0 English, 1 Espanol, 2 Francais, 3 Deutsch, 4 Italiano.
+        /// </summary>
+        private int Language = 0;
+        /// <summary>
+        /// Set while results read from the unit are not saved, so closing the program asks.
+        /// </summary>
+        private bool Changed = false;
+        private bool m_consoleVisible = false;
         private byte[] programBuffer;
 
         private Byte[] ListBuffer;
@@ -411,23 +508,84 @@ namespace NetProwler
         private System.Windows.Forms.Button selectAllButton;
         private System.Windows.Forms.Button exportTestResultsButton;
         /// <summary>
-        /// Each entry is a fixed template line of text ending in CRLF. Each entry's index is noted
-        /// beside it.
+        /// The length label of the coax, cable and voice screens, one entry per language. Each
+        /// entry's Language index is noted beside it.
         /// </summary>
-        private string[] Length = {     // to get # of ints in each of the strings
+        private string[] Length = {
             #region DeviceManagerStrings
-            "Enet Port Status:\t\t0\r\n",		//0
-			"Supply Voltage:\t\t0.00V\r\n",		//1
-			"Lowest Voltage:\t\t0.00V\r\n",		//2
-			"Calc Load:\t\t\t0/0W\r\n",		    //3
-			"Amp Usage:\t\t\t0.00/0.00A\r\n",	//4
-			"Port POE Mode:\t\t0\r\n",          //5
-			"Protocol:\t\t\t0\r\n",				//6
+            "Length",		//0
+			"Longitud",		//1
+			"Longueur",		//2
+			"Länge",		//3
+			"Lunghezza",	//4
             #endregion DeviceManagerStrings
 	};
 
         private byte[] buffer;
         #endregion Globals
+
+        #region Constructor
+        public MainForm()
+        {
+            InitializeComponent();
+
+            programBufferMaxAddress = MAX_FILES * FILE_SIZE;
+            programBuffer = new byte[MAX_FILES * FILE_SIZE];
+            ListBuffer = new byte[MAX_LISTS * LIST_SIZE];
+            buffer = new byte[64];
+
+            // The unit screen is drawn at (X, Y), where panel1 lies over it for list tests. Icons
+            // sit at the top left, in the four 80-pixel soft keys of the bar at Y + 216, and
+            // beside the verdict.
+            X = (short)panel1.Left;
+            Y = (short)panel1.Top;
+            myRectangle = new System.Drawing.Rectangle(X, Y, 320, 240);
+            MidRectangle = new System.Drawing.Rectangle(X, Y + 38, 320, 96);
+            HomeBlackRectangle = CoaxBlackRectangle = RJ45BlackRectangle = PhoneBlackRectangle = NetworkBlackRectangle = new System.Drawing.Rectangle(X + 2, Y + 4, 24, 30);
+            BatteryLevel1Rectangle = new System.Drawing.Rectangle(X + 286, Y + 6, 30, 16);
+            CableTestWhiteRectangle = CoaxWhiteRectangle = RJ45whiteRectangle = PhoneWhiteRectangle = Search_network_whiteRectangle1 = new System.Drawing.Rectangle(X + 28, Y + 218, 24, 20);
+            LinkRectangle = ToneWhiteRectangle = checkportRectangle = new System.Drawing.Rectangle(X + 108, Y + 218, 24, 20);
+            Search_network_whiteRectangle = LoopwhiteRectangle = new System.Drawing.Rectangle(X + 188, Y + 218, 24, 20);
+            SetupWhiteRectangle = SaveYellowRectangle = new System.Drawing.Rectangle(X + 268, Y + 218, 24, 20);
+            PassRectangle = FailRectangle = new System.Drawing.Rectangle(X + 150, Y + 64, 24, 24);
+            WarningRectangle = new System.Drawing.Rectangle(X + 60, Y + 6, 24, 24);
+            CoaxMediumRectangle = new System.Drawing.Rectangle(X + 10, Y + 45, 160, 80);
+            UPdownArrowsRectangle = new System.Drawing.Rectangle(X + 290, Y + 140, 24, 40);
+            myFont = new System.Drawing.Font("Arial", 10);
+            myFont1 = new System.Drawing.Font("Arial", 12, System.Drawing.FontStyle.Bold);
+            myFont2 = new System.Drawing.Font("Arial", 8);
+            myFont3 = new System.Drawing.Font("Arial", 14, System.Drawing.FontStyle.Bold);
+
+            delay.Text = DEFAULT_UDP_DELAY_MILLISECOND;
+            dataSize.Text = DEFAULT_DATA_SIZE_KB;
+            udp.Checked = true;
+
+            Language = NetProwler.Properties.Settings.Default.Language;
+            Refresh_Language();
+
+            // The .cyacd chosen last time is offered again when it is still there.
+            Chosen_File_Cyacd = NetProwler.Properties.Settings.Default.DefaultProgramFileName;
+            if (File.Exists(Chosen_File_Cyacd))
+            {
+                textBox1.Text = Path.GetFileName(Chosen_File_Cyacd);
+                lines = File.ReadAllLines(Chosen_File_Cyacd).Length - 1;
+                progressBarStepSize = 100.0 / (double)(lines);
+                Cyacd_found = true;
+            }
+            setupCOM();
+
+            usbHIDDevices = new USBDeviceList(CyConst.DEVICES_HID);
+            usbHIDDevices.DeviceAttached += new EventHandler(usbHIDDevices_DeviceAttached);
+            usbHIDDevices.DeviceRemoved += new EventHandler(usbHIDDevices_DeviceRemoved);
+
+            myDeviceDetected = FindTheProwlerHid();
+            if (myDeviceDetected)
+            {
+                ReadTypeFromNetProwler();
+                updateVersion();
+            }
+        }
+        #endregion Constructor
         #region Cable Driver
 
         #region OpenConnection
