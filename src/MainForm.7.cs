@@ -750,10 +750,10 @@ namespace NetProwler
         {
             FileSelectValue.BeginUpdate();
             FileSelectValue.Select();
-            // Home followed by Shift+End selects every item in the multi-select list through
-            // keystrokes. This needs FileSelectValue to have focus, which Select gives it.
-            System.Windows.Forms.SendKeys.Send("{Home}");
-            System.Windows.Forms.SendKeys.Send("+{End}");
+            // Every item of the multi-select list is selected directly: keystrokes such as
+            // Shift+End do not extend the selection on every platform.
+            for (int i = 0; i < FileSelectValue.Items.Count; i++)
+                FileSelectValue.SetSelected(i, true);
             FileSelectValue.EndUpdate();
         }
         private Bitmap setupBitmap()
