@@ -626,7 +626,8 @@ namespace NetProwler
             ListSelectValue.Text = " ";
             Get_File_Directory();
             ListSelectValue.Items.Add(string.Format("{0}\t\t\t{1}\t\t{2}",Device_Name[Language],"IP","MAC"));
-            for (i = 0; i < 256; i++)
+            // A list slot is 108 * 64 bytes: 246 whole entries; past them lies the next list.
+            for (i = 0; i < 108 * 64 / 28; i++)
             {
                 tindex = Ping_List_number * 108 * 64 + 28 * i;
                 OnPacket1(ListBuffer, tindex);
@@ -655,7 +656,8 @@ namespace NetProwler
             ListSelectValue.Text = " ";
            // Add Column Header
             ListSelectValue.Items.Add(string.Format("{0}\t{1}\t{2}",Device_Name[Language],"IP","MAC"));
-            for (i = 0; i < 256; i++)
+            // A list slot is 108 * 64 bytes: 246 whole entries; past them lies the next list.
+            for (i = 0; i < 108 * 64 / 28; i++)
             {
                 tindex = Ping_List_number * 108 * 64 + 28 * i;
                 OnPacket1(ListBuffer, tindex);

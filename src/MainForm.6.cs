@@ -593,7 +593,15 @@ namespace NetProwler
                 }
                 document.Close(); 
 
-                Process.Start(save_pdf.FileName);
+                try
+                {
+                    Process.Start(save_pdf.FileName);
+                }
+                catch (Exception ex)
+                {
+                    // As in the Help menu: where the system has no opener, its message is shown.
+                    MessageBox.Show(ex.Message);
+                }
                 // Each image was made by restoring another test into the form, so the test the
                 // user had selected is restored at the end.
                 restore_file_data((byte)FileSelectValue.SelectedIndex);

@@ -646,11 +646,13 @@ namespace NetProwler
                             table.AddCell("IP");
                             table.AddCell("MAC");
 
-                            for (i = 0; i < 256; i++)
+                            // A list slot is 108 * 64 bytes: 246 whole entries; past them lies the next list.
+                            for (i = 0; i < 108 * 64 / 28; i++)
                             {
-                                // Each record is 28 bytes and each list holds 256 of them, so list
-                                // 2 entry 5 begins at 2*7168+140 = 14476.
-                                addr = Ping_List_number * (28 * 256) + (28 * i);
+                                // Each record is 28 bytes and list n starts at n * 108 * 64, where
+                                // the read, write and display code keep it, so list 2 entry 5
+                                // begins at 2*6912+140 = 13964.
+                                addr = Ping_List_number * 108 * 64 + (28 * i);
                                 OnPacket1(ListBuffer, addr);
                                 if ((this.PingInfoList.ipaddr[0] != 0) || (this.PingInfoList.ipaddr[1] != 0) || (this.PingInfoList.ipaddr[2] != 0) || (this.PingInfoList.ipaddr[3] != 0))
                                 {
@@ -704,7 +706,15 @@ namespace NetProwler
 
                     doc.Close();
                     // Opens the finished PDF in the default viewer.
-                    System.Diagnostics.Process.Start(saveFileDialog.FileName);
+                    try
+                    {
+                        System.Diagnostics.Process.Start(saveFileDialog.FileName);
+                    }
+                    catch (Exception ex)
+                    {
+                        // As in the Help menu: where the system has no opener, its message is shown.
+                        MessageBox.Show(ex.Message);
+                    }
                     // Reloads the file that was selected in the list, since the export loop left
                     // the last exported file in the buffers.
                     restore_file_data((byte)FileSelectValue.SelectedIndex);

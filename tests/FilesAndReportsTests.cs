@@ -1,0 +1,156 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using Xunit;
+
+namespace NetProwler.Tests
+{
+    /// <summary>Open and Save File, the prompt on exit, and the CSV, PDF and image reports.</summary>
+    public class FilesAndReportsTests : IDisposable
+    {
+        readonly string folder = Ui.Folder();
+        readonly MainForm form;
+        readonly ListBox tests;
+
+        public FilesAndReportsTests()
+        {
+            form = Ui.Start();
+            tests = Ui.Get<ListBox>(form, "FileSelectValue");
+        }
+
+        public void Dispose()
+        {
+            Ui.Answering(form.Dispose, "Cancel");
+        }
+
+        void OpenAndSelect(params int[] selected)
+        {
+            Ui.Open(form, "unit.dat");
+            tests.ClearSelected();
+            foreach (int i in selected) tests.SetSelected(i, true);
+            Ui.Pump(100);
+        }
+
+        /// <summary>The text of a PDF's content streams (iText deflates them).</summary>
+        static string PdfText(string file)
+        {
+            byte[] pdf = File.ReadAllBytes(file);
+            string raw = Encoding.GetEncoding("ISO-8859-1").GetString(pdf);
+            var text = new StringBuilder();
+            foreach (Match m in Regex.Matches(raw, "stream\r?\n"))
+            {
+                try
+                {
+                    using (var inflate = new DeflateStream(new MemoryStream(pdf, m.Index + m.Length + 2, pdf.Length - m.Index - m.Length - 2), CompressionMode.Decompress))
+                    using (var reader = new StreamReader(inflate, Encoding.GetEncoding("ISO-8859-1")))
+                        text.Append(reader.ReadToEnd());
+                }
+                catch (Exception) { }
+            }
+            return text.ToString();
+        }
+
+        [Fact]
+        public void SaveWritesAResultsFileThatOpensToTheSameTests()
+        {
+            OpenAndSelect(0);
+            string[] listed = tests.Items.Cast<object>().Select(o => o.ToString()).ToArray();
+            var said = Ui.Answering(() => Ui.Click(form, "saveFileToolStripMenuItem"), Path.Combine(folder, "saved.dat"));
+            Assert.Equal(File.ReadAllBytes("unit.dat"), File.ReadAllBytes("saved.dat"));
+            Assert.False(Ui.Get<bool>(form, "Changed"));
+
+            Ui.Click(form, "Delete_All_Tests");
+            Ui.Open(form, "saved.dat");
+            Assert.Equal(listed, tests.Items.Cast<object>().Select(o => o.ToString()));
+        }
+
+        [Fact]
+        public void DecliningToSaveAfterAReadMakesClosingAsk()
+        {
+            Ui.Answering(() => Ui.Click(form, "ReadFromCableProwler"), "No");
+            var said = Ui.Answering(form.Dispose, Path.Combine(folder, "on-exit.dat"));
+            Assert.Equal("Save File", said.Single());
+            Assert.Equal(File.ReadAllBytes("unit.dat"), File.ReadAllBytes("on-exit.dat"));
+        }
+
+        [Fact]
+        public void CsvHasARowPerTestAndADeviceRowPerListEntry()
+        {
+            OpenAndSelect(0, 1, 2, 3, 4, 5);
+            Ui.Answering(() => Ui.Click(form, "createCSVReportToolStripMenuItem"), Path.Combine(folder, "report.csv"));
+            string[] rows = File.ReadAllLines("report.csv");
+            Assert.Equal(new[]
+            {
+                "\"Lobby Coax\",\"Coax\",\"PASS\",\"123.4 ft\"",
+                "\"Office 101\",\"Data\",\"PASS\",\"150.2 ft\",\"150.5 ft\",\"151.0 ft\",\"150.8 ft\"",
+                "\"Reception Phone\",\"Voice\",\"FAIL\",\"12.8 m\",\"13.0 m\",\"12.7 m\"",
+                "\"Switch Port 7\",\"Network\",",
+                "\"Lab Switches\",\"List\",\"core-switch\",\"10.0.0.1\",\"00:1B:21:3A:4B:5C\"",
+                "\"Lab Switches\",\"List\",\"lab-switch\",\"10.0.0.2\",\"00:1B:21:3A:4B:5D\"",
+                "\"Front Office\",\"List\",\"printer-front\",\"10.0.1.10\",\"AC:DE:48:00:11:22\"",
+                "\"Front Office\",\"List\",\"desk-phone\",\"10.0.1.11\",\"AC:DE:48:00:11:23\"",
+                "\"Front Office\",\"List\",\"reception-pc\",\"10.0.1.12\",\"AC:DE:48:00:11:24\"",
+            }, rows);
+        }
+
+        [Fact]
+        public void ReportPdfHoldsAScreenImageOfEachSelectedTest()
+        {
+            OpenAndSelect(0, 2, 3);
+            Ui.Answering(() => Ui.Click(form, "savePDFToolStripMenuItem"), Path.Combine(folder, "report.pdf"), "OK");
+            string pdf = File.ReadAllText("report.pdf", Encoding.GetEncoding("ISO-8859-1"));
+            Assert.Equal(3, Regex.Matches(pdf, "/Subtype\\s*/Image").Count);
+            string text = PdfText("report.pdf");
+            Assert.Contains("Lobby Coax", text);
+            Assert.Contains("Switch Port 7", text);
+            Assert.True(Ui.Get<bool>(form, "Paint_enable"));
+        }
+
+        [Fact]
+        public void ListPdfHoldsTheDevicesOfEverySelectedList()
+        {
+            OpenAndSelect(4, 5);
+            Ui.Answering(() => Ui.Click(form, "createListPdfToolStripMenuItem"), Path.Combine(folder, "lists.pdf"), "OK");
+            string text = PdfText("lists.pdf");
+            Assert.Contains("core-switch", text);
+            Assert.Contains("printer-front", text);
+            Assert.Contains("AC:DE:48:00:11:24", text);
+            Assert.True(Ui.Get<bool>(form, "Paint_enable"));
+        }
+
+        [Fact]
+        public void SaveImageWritesAJpegOfTheSelectedTestsScreen()
+        {
+            OpenAndSelect(2);
+            Ui.Answering(() => Ui.Click(form, "printToolStripMenuItem"), Path.Combine(folder, "voice.jpg"));
+            using (var image = new Bitmap("voice.jpg"))
+            {
+                Assert.Equal(new Size(3840, 2880), image.Size);
+                // The red FAIL verdict of the voice test is in the picture.
+                Color fail = image.GetPixel(0, 0);
+                bool red = false;
+                for (int x = 2000; x < 2600 && !red; x += 4)
+                    for (int y = 700; y < 1000 && !red; y += 4)
+                    {
+                        Color c = image.GetPixel(x, y);
+                        red = c.R > 200 && c.G < 80 && c.B < 80;
+                    }
+                Assert.True(red);
+            }
+        }
+
+        [Fact]
+        public void WithNoTestsTheReportsWriteNothing()
+        {
+            Ui.Answering(() => Ui.Click(form, "createCSVReportToolStripMenuItem"), Path.Combine(folder, "empty.csv"));
+            Ui.Answering(() => Ui.Click(form, "savePDFToolStripMenuItem"), Path.Combine(folder, "empty.pdf"));
+            Ui.Answering(() => Ui.Click(form, "createListPdfToolStripMenuItem"), Path.Combine(folder, "empty-list.pdf"));
+            Assert.Empty(Directory.GetFiles(folder, "empty*"));
+        }
+    }
+}
