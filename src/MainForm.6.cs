@@ -1005,7 +1005,8 @@ namespace NetProwler
             }
             catch (SocketException se)
             {
-                MessageBox.Show(se.Message);
+                // Closing the socket ends a pending receive; Mono reports that as interrupted.
+                if (se.SocketErrorCode != SocketError.Interrupted) MessageBox.Show(se.Message);
             }
         }
 
@@ -1037,7 +1038,8 @@ namespace NetProwler
             }
             catch (SocketException se)
             {
-                MessageBox.Show(se.Message);
+                // Closing the socket ends a pending receive; Mono reports that as interrupted.
+                if (se.SocketErrorCode != SocketError.Interrupted) MessageBox.Show(se.Message);
             }
         }
 
@@ -1170,7 +1172,8 @@ namespace NetProwler
             }
             catch (SocketException se)
             {
-                MessageBox.Show(se.Message);
+                // Closing the socket ends a pending receive; Mono reports that as interrupted.
+                if (se.SocketErrorCode != SocketError.Interrupted) MessageBox.Show(se.Message);
             }
 
             // Runs even after a caught exception. When the socket has been closed, m_clientSocket

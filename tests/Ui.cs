@@ -88,7 +88,7 @@ namespace NetProwler.Tests
             while (!condition() && DateTime.Now < end)
             {
                 Application.DoEvents();
-                Thread.Sleep(10);
+                Thread.Sleep(1);
             }
             Assert.True(condition(), "timed out");
         }
@@ -140,7 +140,9 @@ namespace NetProwler.Tests
                 fileName.Text = answer;
                 answer = controls.OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").Text;
             }
-            controls.OfType<Button>().First(b => b.Text.Replace("&", "") == answer).PerformClick();
+            Button button = controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == answer);
+            if (button == null) throw new InvalidOperationException("no " + answer + " for: " + Said(dialog));
+            button.PerformClick();
         }
 
         static IEnumerable<Control> All(Control parent)

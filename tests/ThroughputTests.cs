@@ -1,0 +1,145 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+namespace NetProwler.Tests
+{
+    /// <summary>The stand-in network tester, started once for the throughput tests.</summary>
+    public sealed class TesterProgram : IDisposable
+    {
+        public const string Port = "7321";
+        readonly Process tester;
+
+        public TesterProgram()
+        {
+            string exe = Path.Combine(Ui.Samples, "Tester", "bin", "Debug", "net48", "NetProwler.Tester.exe");
+            tester = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + Port) { UseShellExecute = false, RedirectStandardOutput = true });
+            string line;
+            while ((line = tester.StandardOutput.ReadLine()) != null && !line.StartsWith("tester listening")) { }
+            new System.Threading.Thread(() => tester.StandardOutput.ReadToEnd()) { IsBackground = true }.Start();
+        }
+
+        public void Dispose()
+        {
+            tester.Kill();
+        }
+    }
+
+    /// <summary>Connect, UDP and TCP runs, abort and disconnect against the stand-in tester.</summary>
+    public class ThroughputTests : IClassFixture<TesterProgram>, IDisposable
+    {
+        readonly string folder = Ui.Folder(plugUnit: false);
+        readonly MainForm form;
+
+        public ThroughputTests(TesterProgram tester)
+        {
+            form = Ui.Start();
+            Ui.Get<TabControl>(form, "tabControl1").SelectedIndex = 1;
+            Ui.Pump(100);
+        }
+
+        public void Dispose()
+        {
+            Ui.Answering(form.Dispose, "Cancel");
+            Properties.Settings.Default.Reset();
+        }
+
+        string Box(string name)
+        {
+            return Ui.Get<TextBox>(form, name).Text;
+        }
+
+        void Connect()
+        {
+            Ui.Get<TextBox>(form, "dstIpAddresst").Text = "127.0.0.1";
+            Ui.Get<TextBox>(form, "dstPort").Text = TesterProgram.Port;
+            Ui.Click(form, "buttonConnect");
+        }
+
+        void Run(string sizeKB)
+        {
+            Ui.Get<TextBox>(form, "dataSize").Text = sizeKB;
+            Ui.Click(form, "start_Renamed");
+            // The run has ended when stop() gives the transport choice back.
+            Ui.WaitFor(() => Box("rxInfoSize") != "" && Ui.Get<RadioButton>(form, "udp").Enabled, 20000);
+            Ui.Pump(300);
+        }
+
+        [Fact]
+        public void ConnectEnablesStartAndDisconnectFreesTheAddress()
+        {
+            var start = Ui.Get<Button>(form, "start_Renamed");
+            Assert.False(start.Enabled);
+            Connect();
+            Assert.True(start.Enabled);
+            Assert.False(Ui.Get<TextBox>(form, "dstIpAddresst").Enabled);
+            Ui.Click(form, "buttonConnect");
+            Assert.False(start.Enabled);
+            Assert.True(Ui.Get<TextBox>(form, "dstIpAddresst").Enabled);
+            Assert.True(Ui.Get<TextBox>(form, "dstPort").Enabled);
+        }
+
+        [Fact]
+        public void ConnectWithNoAddressShowsTheCodesMessage()
+        {
+            var said = Ui.Answering(() => Ui.Click(form, "buttonConnect"), "OK");
+            Assert.Equal("IP Address and Port Number are required to connect to the Server\n", said[0]);
+            Assert.False(Ui.Get<Button>(form, "start_Renamed").Enabled);
+        }
+
+        [Fact]
+        public void UdpThenTcpRunsFillBothResultRowsInSpanishToo()
+        {
+            Ui.Click(form, "españolToolStripMenuItem");
+            Connect();
+            Ui.Get<TextBox>(form, "delay").Text = "1";
+            Run("20");
+            // 20 KB in packets of 1400 bytes, plus one: 15 packets.
+            Assert.Equal("21000 Bytes", Box("txInfoSize"));
+            Assert.EndsWith("Mbps", Box("txInfoThroughput"));
+            Assert.EndsWith("Mbps", Box("rxInfoThroughput"));
+            Assert.True(Ui.Get<RadioButton>(form, "udp").Enabled);
+
+            Ui.Get<RadioButton>(form, "tcp").Checked = true;
+            Assert.Equal(Ui.Text(form, "Results_for_TCP", 1), Ui.Get<Label>(form, "result").Text);
+            Run("30");
+            Assert.Equal("30800 Bytes", Box("txInfoSize"));
+            Assert.Equal("30800 Bytes", Box("rxInfoSize"));
+            Assert.Equal("Start", Ui.Get<Button>(form, "start_Renamed").Text);
+        }
+
+        [Fact]
+        public void AbortDuringARunStopsItAndClearsTheResults()
+        {
+            Connect();
+            Ui.Get<TextBox>(form, "dataSize").Text = "2048";
+            Ui.Click(form, "start_Renamed");
+            Ui.Pump(800);
+            Assert.Equal("Abort", Ui.Get<Button>(form, "start_Renamed").Text);
+            Ui.Answering(() => Ui.Click(form, "start_Renamed"), "OK", "OK");
+            Ui.Pump(1000);
+            Assert.Equal("Start", Ui.Get<Button>(form, "start_Renamed").Text);
+            Assert.Equal("", Box("txInfoSize"));
+            Assert.Equal("", Box("rxInfoSize"));
+            Assert.True(Ui.Get<RadioButton>(form, "tcp").Enabled);
+        }
+
+        [Fact]
+        public void ADelayThatIsNotANumberIsReportedAndTheRunGoesOn()
+        {
+            Connect();
+            Ui.Get<TextBox>(form, "delay").Text = "1";
+            Run("10");
+            Ui.Get<TextBox>(form, "delay").Text = "fast";
+            Ui.Get<TextBox>(form, "dataSize").Text = "30";
+            var said = Ui.Answering(() => Ui.Click(form, "start_Renamed"), "OK");
+            Assert.Contains("start", said[0]);
+            Assert.Equal(1, Ui.Get<int>(form, "Delay"));
+            Ui.WaitFor(() => Box("rxInfoSize") != "", 20000);
+            // The run goes on with the size of the run before.
+            Assert.Equal("11200 Bytes", Box("txInfoSize"));
+        }
+    }
+}
