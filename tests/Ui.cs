@@ -34,7 +34,8 @@ namespace NetProwler.Tests
 
         public static MainForm Start()
         {
-            Properties.Settings.Default.Reset();
+            Properties.Settings.Default.Language = 0;
+            Properties.Settings.Default.DefaultProgramFileName = "";
             var form = new MainForm();
             form.Show();
             Pump(300);

@@ -79,13 +79,14 @@ namespace CyUSB
             {
                 if (status != 0) break;
                 byte[] data = row.Skip(5).Take(row.Length - 6).ToArray();
+                byte[] place = { row[0], row[2], row[1] }; // array ID, then the row number low byte first
                 int sent = 0;
                 for (; status == 0 && data.Length - sent > chunk - 3; sent += chunk)
                     status = Transfer(comm, SendData, data.Skip(sent).Take(chunk).ToArray(), out reply);
                 if (status == 0)
-                    status = Transfer(comm, ProgramRow, row.Take(3).Concat(data.Skip(sent)).ToArray(), out reply);
+                    status = Transfer(comm, ProgramRow, place.Concat(data.Skip(sent)).ToArray(), out reply);
                 if (status == 0)
-                    status = Transfer(comm, VerifyRow, row.Take(3).ToArray(), out reply);
+                    status = Transfer(comm, VerifyRow, place, out reply);
                 // The unit answers the row checksum of what it holds; it must be the file's.
                 if ((status & (int)ReturnCodes.CYRET_ERR_BTLDR_MASK) != 0 || (status == 0 && (reply.Length < 1 || reply[0] != row[row.Length - 1])))
                     status = (int)ReturnCodes.CYRET_ERR_ROW;

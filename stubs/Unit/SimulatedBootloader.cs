@@ -19,7 +19,12 @@ namespace Prowler
         static readonly List<byte> rowData = new List<byte>();
         static byte[] response;
 
-        public static bool InBootloader { get; private set; }
+        static string bootloaderOf; // the storage file of the unit that is in its bootloader
+
+        public static bool InBootloader
+        {
+            get { return bootloaderOf != null && bootloaderOf == StoragePath; }
+        }
 
         public static bool BootloaderPresent
         {
@@ -38,7 +43,7 @@ namespace Prowler
 
         static void EnterBootloader()
         {
-            InBootloader = true;
+            bootloaderOf = StoragePath;
             flash.Clear();
             rowData.Clear();
             response = null;
@@ -79,7 +84,7 @@ namespace Prowler
                         File.WriteAllLines(FirmwarePath, new[] { SiliconID.ToString("X8") + "0000" }.Concat(
                             flash.Select(r => ":00" + r.Key.ToString("X4") + r.Value.Length.ToString("X4") +
                                 BitConverter.ToString(r.Value).Replace("-", "") + RowChecksum(r.Key, r.Value).ToString("X2"))));
-                        InBootloader = false;
+                        bootloaderOf = null;
                         return true;
                     default:
                         return Answer(StatusCommand);
