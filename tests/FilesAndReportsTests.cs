@@ -145,6 +145,21 @@ namespace NetProwler.Tests
         }
 
         [Fact]
+        public void PrintImageSendsTheScreenToThePrinter()
+        {
+            OpenAndSelect(0);
+            // A preview controller stands in for the printer: the pages are drawn in memory.
+            var document = Ui.Get<System.Drawing.Printing.PrintDocument>(form, "printDocument1");
+            var printer = new System.Drawing.Printing.PreviewPrintController();
+            document.PrintController = printer;
+            Ui.Answering(() => Ui.Click(form, "printFileToolStripMenuItem"), "OK");
+            var page = (Bitmap)printer.GetPreviewPageInfo().Single().Image;
+            // The screen image starts one inch into the page, with its black border line.
+            Assert.Equal(Color.White.ToArgb(), page.GetPixel(50, 300).ToArgb());
+            Assert.True(Enumerable.Range(100, 30).Any(x => page.GetPixel(x, 300).GetBrightness() < 0.2));
+        }
+
+        [Fact]
         public void WithNoTestsTheReportsWriteNothing()
         {
             Ui.Answering(() => Ui.Click(form, "createCSVReportToolStripMenuItem"), Path.Combine(folder, "empty.csv"));
