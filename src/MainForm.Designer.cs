@@ -164,11 +164,11 @@ namespace NetProwler
             // test name and test list
             //
             this.label3.Location = new Point(20, 290);
-            this.label3.Size = new Size(90, 20);
+            this.label3.Size = new Size(150, 20);
             this.label3.Text = "Test Name";
-            this.TestName.Location = new Point(110, 290);
+            this.TestName.Location = new Point(170, 290);
             this.TestName.Name = "TestName";
-            this.TestName.Size = new Size(230, 20);
+            this.TestName.Size = new Size(170, 20);
             this.label2.Location = new Point(360, 40);
             this.label2.Size = new Size(330, 18);
             this.label2.Text = "Test Results";
