@@ -57,16 +57,15 @@ namespace NetProwler
             int new_width = (int)(memory_image_width * scale_factor);
             int new_height = (int)(memory_image_heigth * scale_factor);
             Bitmap print_bitmap = new Bitmap(new_width, new_height);
-            // At 1200 dpi the 3840 x 2880 bitmap maps to 3.2 x 2.4 inches on the page, rather than
-            // being sized by the default screen resolution.
+            // The bitmap is marked 1200 dpi, 3.2 x 2.4 inches.
             print_bitmap.SetResolution(1200, 1200);
 
             Graphics graphics = Graphics.FromImage(print_bitmap);
             graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
             graphics.DrawImage(memoryImage, 0, 0, new_width, new_height);
             // Draws at offset 100,100 in page units (hundredths of an inch), so the image sits one
-            // inch from the top-left corner.
-            e.Graphics.DrawImage(print_bitmap, 100, 100);
+            // inch from the top-left corner, and 320 x 240 of them wide and high: 3.2 x 2.4 inches.
+            e.Graphics.DrawImage(print_bitmap, 100, 100, 320, 240);
         }
 
         private void webSiteToolStripMenuItem_Click(object sender, EventArgs e)
@@ -440,6 +439,8 @@ namespace NetProwler
             // for scaling above.
             System.Drawing.Rectangle captureRectangle = new System.Drawing.Rectangle(0, 0, 320, 240);
             this.panel1.DrawToBitmap(screenImage, captureRectangle);
+            // The list is drawn on its own too: Mono's DrawToBitmap leaves out child controls.
+            if (ListSelectValue.Visible) ListSelectValue.DrawToBitmap(screenImage, ListSelectValue.Bounds);
 
      
             Graphics graphics = Graphics.FromImage(screenImage);

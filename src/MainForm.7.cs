@@ -202,15 +202,15 @@ namespace NetProwler
                 int cnt = 0;
                 try
                 {
-                    cnt = Convert.ToInt32(dataSize.Text);
+                    cnt = totalDataSize;
                 }
                 catch (System.Exception e)
                 {
                     HandleException(this.Name + ":" + System.Reflection.MethodInfo.GetCurrentMethod(), e);
                 }
 
-                // Same formula as pktCount, so the progress bar maximum matches the number of
-                // packets the workers send. A non-numeric size gives cnt 0 and a maximum of 1.
+                // Same formula and size as pktCount, so the progress bar maximum matches the number
+                // of packets the workers send, also when start() kept an earlier size.
                 return cnt * 1024 / packetSize + 1;
             }
         }
@@ -237,9 +237,7 @@ namespace NetProwler
             base.Invoke(new MethodInvoker(delegate ()
                 {
                     // Value is first set to size if it fits, then to size-1 for any positive size.
-                    // The worker passes a zero-based index, so the last packet stays one below
-                    // Maximum. Above Maximum plus one, the second assignment throws
-                    // ArgumentOutOfRangeException inside Invoke.
+                    // Callers pass a count below pktCount, which is Maximum, so both fit.
                     if (size <= rxProgressBar.Maximum) rxProgressBar.Value = size;
                     if (size > 0) rxProgressBar.Value = (size - 1);
                     int percentage = (int)(((double)rxProgressBar.Value / (double)rxProgressBar.Maximum) * 100);
@@ -796,6 +794,7 @@ namespace NetProwler
             Rectangle bounds = new Rectangle(0,0,320,240);
             {
                 panel1.DrawToBitmap(bmpScreenshot, bounds);
+                if (ListSelectValue.Visible) ListSelectValue.DrawToBitmap(bmpScreenshot, ListSelectValue.Bounds);
                 Graphics g1 = Graphics.FromImage((Image)bmpScreenshot);
                 // Draws the top, left and right border lines down to y 217. There is no bottom
                 // line.

@@ -142,6 +142,11 @@ namespace NetProwler.Tests
                     }
                 Assert.True(red);
             }
+            OpenAndSelect(4);
+            Ui.Answering(() => Ui.Click(form, "printToolStripMenuItem"), Path.Combine(folder, "list.jpg"));
+            // A list test's picture shows its devices' names, not an empty frame.
+            using (var image = new Bitmap("list.jpg"))
+                Assert.True(Enumerable.Range(0, 210).Any(i => Enumerable.Range(0, 40).Any(j => image.GetPixel(60 + i * 4, 250 + j * 4).GetBrightness() < 0.3)));
         }
 
         [Fact]
@@ -157,6 +162,9 @@ namespace NetProwler.Tests
             // The screen image starts one inch into the page, with its black border line.
             Assert.Equal(Color.White.ToArgb(), page.GetPixel(50, 300).ToArgb());
             Assert.True(Enumerable.Range(100, 30).Any(x => page.GetPixel(x, 300).GetBrightness() < 0.2));
+            // The whole screen fits in 3.2 x 2.4 inches: its soft-key bar ends it at the bottom right.
+            Color key = page.GetPixel(410, 330);
+            Assert.True(key.B > 80 && key.R < 60, key.ToString());
         }
 
         [Fact]

@@ -131,15 +131,18 @@ namespace NetProwler.Tests
         {
             Connect();
             Ui.Get<TextBox>(form, "delay").Text = "1";
-            Run("10");
+            Run("30");
             Ui.Get<TextBox>(form, "delay").Text = "fast";
-            Ui.Get<TextBox>(form, "dataSize").Text = "30";
+            Ui.Get<TextBox>(form, "dataSize").Text = "10";
             var said = Ui.Answering(() => Ui.Click(form, "start_Renamed"), "OK");
             Assert.Contains("start", said[0]);
             Assert.Equal(1, Ui.Get<int>(form, "Delay"));
             Ui.WaitFor(() => Box("rxInfoSize") != "", 20000);
-            // The run goes on with the size of the run before.
-            Assert.Equal("11200 Bytes", Box("txInfoSize"));
+            // The run goes on with the size of the run before, and its progress bars fit it.
+            Ui.WaitFor(() => Ui.Get<RadioButton>(form, "udp").Enabled, 20000);
+            Assert.Equal("30800 Bytes", Box("txInfoSize"));
+            Assert.Equal("30800 Bytes", Box("rxInfoSize"));
+            Assert.Equal("Start", Ui.Get<Button>(form, "start_Renamed").Text);
         }
     }
 }
