@@ -1187,7 +1187,6 @@ namespace NetProwler
         private void buttonConnect_Click(object sender, EventArgs e)
         {
             buttonConnect.Enabled = false;
-            string sCmd = buttonConnect.Text;
             // Decided by connectStatus, not by the button text, which Refresh_Language translates.
             if (!connectStatus)
             {
@@ -1364,7 +1363,6 @@ namespace NetProwler
 
         private void start_Renamed_Click(object sender, EventArgs e)
         {
-            string sCmd = start_Renamed.Text;
             // A run is going on from start() until stop() enables the transport choice again;
             // the button text is not used, as Refresh_Language translates it.
             if (udp.Enabled)

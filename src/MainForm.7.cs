@@ -199,19 +199,9 @@ namespace NetProwler
         {
             get
             {
-                int cnt = 0;
-                try
-                {
-                    cnt = totalDataSize;
-                }
-                catch (System.Exception e)
-                {
-                    HandleException(this.Name + ":" + System.Reflection.MethodInfo.GetCurrentMethod(), e);
-                }
-
                 // Same formula and size as pktCount, so the progress bar maximum matches the number
                 // of packets the workers send, also when start() kept an earlier size.
-                return cnt * 1024 / packetSize + 1;
+                return totalDataSize * 1024 / packetSize + 1;
             }
         }
 
