@@ -130,6 +130,7 @@ namespace NetProwler.Tests
         public void ADelayThatIsNotANumberIsReportedAndTheRunGoesOn()
         {
             Connect();
+            Ui.Get<RadioButton>(form, "tcp").Checked = true;
             Ui.Get<TextBox>(form, "delay").Text = "1";
             Run("30");
             Ui.Get<TextBox>(form, "delay").Text = "fast";

@@ -134,6 +134,7 @@ namespace NetProwler.TesterStub
                 return;
             }
             Log("sent back " + packets + " packets of " + PacketSize + " bytes");
+            Ignore(Next(q, 100)); // END closes the PC's receive: let it take in the last packets first
             Send(c, THRPUT_END);
             WaitFor(q, CMD_Stop_Ack);
             Log("run complete");
