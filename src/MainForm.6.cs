@@ -985,14 +985,14 @@ namespace NetProwler
 
                 Array.Copy(theSockId.dataBuffer, 0, RX_PKT, 0, iRx);
 
-                // Adds the configured packetSize, not the number of bytes actually received. A
-                // short read still counts as a full packet.
-                Transfer_size += packetSize;
-                Packet_count += 1;
+                // TCP is a stream: a read may hold part of a packet, so the bytes really received
+                // are counted, and Packet_count is the number of whole packets among them.
+                Transfer_size += iRx;
+                Packet_count = Transfer_size / packetSize;
 
-                // The next receive is armed only while packets are still expected and the test is
-                // running. Once the count is reached or the test ends, the loop stops by itself.
-                if ((Packet_count < pktCount) && (throughput == true))
+                // The next receive is armed only while packets are still expected, the test is
+                // running and the tester has not closed the connection (a read of 0 bytes).
+                if ((iRx > 0) && (Packet_count < pktCount) && (throughput == true))
                 {
                     updateRXData(Packet_count);
                     WaitForData1();

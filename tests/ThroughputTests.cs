@@ -111,6 +111,27 @@ namespace NetProwler.Tests
         }
 
         [Fact]
+        public void ATcpRunInWhichThePcFallsBehindStillReceivesEveryByte()
+        {
+            Connect();
+            Ui.Get<RadioButton>(form, "tcp").Checked = true;
+            Ui.Get<TextBox>(form, "delay").Text = "1";
+            Ui.Get<TextBox>(form, "dataSize").Text = "1000";
+            Ui.Click(form, "start_Renamed");
+            // Four times while the data comes back, stop pumping messages for a second: the receive
+            // callbacks wait on Invoke, so the PC falls behind.
+            foreach (int packets in new[] { 100, 250, 400, 550 })
+            {
+                Ui.WaitFor(() => Ui.Get<ProgressBar>(form, "rxProgressBar").Value > packets, 20000);
+                System.Threading.Thread.Sleep(1000);
+            }
+            Ui.WaitFor(() => Box("rxInfoSize") != "" && Ui.Get<RadioButton>(form, "udp").Enabled, 30000);
+            Assert.Equal("1024800 Bytes", Box("txInfoSize"));
+            Assert.Equal("1024800 Bytes", Box("rxInfoSize"));
+            Assert.Equal("Start", Ui.Get<Button>(form, "start_Renamed").Text);
+        }
+
+        [Fact]
         public void AbortDuringARunStopsItAndClearsTheResults()
         {
             Connect();

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.InteropServices;
 using System.Threading;
 
 namespace NetProwler.TesterStub
@@ -43,6 +44,8 @@ namespace NetProwler.TesterStub
             {
                 control = Listen(port);
                 data = Listen(TcpDataPort);
+                int segment = 1024;
+                setsockopt(data.Server.Handle, IPPROTO_TCP, TCP_MAXSEG, ref segment, sizeof(int));
                 udp = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
                 udp.Bind(new IPEndPoint(IPAddress.Loopback, UdpDataPort));
             }
@@ -134,7 +137,7 @@ namespace NetProwler.TesterStub
                 return;
             }
             Log("sent back " + packets + " packets of " + PacketSize + " bytes");
-            Ignore(Next(q, 100)); // END closes the PC's receive: let it take in the last packets first
+            Ignore(Next(q, 100)); // END closes the PC's receive: let it take in the last packet or two still on their way
             Send(c, THRPUT_END);
             WaitFor(q, CMD_Stop_Ack);
             Log("run complete");
@@ -197,6 +200,9 @@ namespace NetProwler.TesterStub
             while (true)
             {
                 Socket s = l.AcceptSocket(), old;
+                // A send buffer of one packet, as the PC's: Send returns only as the PC takes the data,
+                // so THRPUT_END follows the data that the PC has taken, even when the PC falls behind.
+                s.SendBufferSize = PacketSize;
                 lock (sync) { old = tcpData; tcpData = s; }
                 if (old != null) old.Close();
                 Log("TCP data connection from " + s.RemoteEndPoint);
@@ -240,6 +246,14 @@ namespace NetProwler.TesterStub
                 if (from != null) udpPeer = from;
             }
         }
+
+        // The TCP data connection's segments are 1 KB, less than the one packet that the PC's receive
+        // buffer holds, not loopback's 64 KB: with those, once that buffer has filled, the windows the
+        // PC offers are too small for a segment and the connection crawls at a few KB/s or stalls.
+        // Mono has no managed TCP_MAXSEG, so it is set through libc.
+        const int IPPROTO_TCP = 6, TCP_MAXSEG = 2;
+        [DllImport("libc")]
+        static extern int setsockopt(IntPtr socket, int level, int name, ref int value, int length);
 
         static TcpListener Listen(int port)
         {
