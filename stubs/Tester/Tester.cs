@@ -130,6 +130,9 @@ namespace NetProwler.TesterStub
                     if (tcp) sock.Send(pkt); else udp.SendTo(pkt, peer);
                     Ignore(Next(q, 2)); // paces the sends; an Abort ends the run here
                 }
+                // Send returns once the data is in this side's socket buffer, which holds tens of KB
+                // or more: END waits until the PC's side has taken all of it.
+                if (tcp && packets > 0) while (Unsent(sock) > 0) Ignore(Next(q, 10));
             }
             catch (Exception e) when (e is SocketException || e is ObjectDisposedException)
             {
@@ -137,7 +140,7 @@ namespace NetProwler.TesterStub
                 return;
             }
             Log("sent back " + packets + " packets of " + PacketSize + " bytes");
-            Ignore(Next(q, 100)); // END closes the PC's receive: let it take in the last packet or two still on their way
+            Ignore(Next(q, 100)); // END closes the PC's receive: let it read the packet or two left in its buffer
             Send(c, THRPUT_END);
             WaitFor(q, CMD_Stop_Ack);
             Log("run complete");
@@ -200,9 +203,6 @@ namespace NetProwler.TesterStub
             while (true)
             {
                 Socket s = l.AcceptSocket(), old;
-                // A send buffer of one packet, as the PC's: Send returns only as the PC takes the data,
-                // so THRPUT_END follows the data that the PC has taken, even when the PC falls behind.
-                s.SendBufferSize = PacketSize;
                 lock (sync) { old = tcpData; tcpData = s; }
                 if (old != null) old.Close();
                 Log("TCP data connection from " + s.RemoteEndPoint);
@@ -250,10 +250,20 @@ namespace NetProwler.TesterStub
         // The TCP data connection's segments are 1 KB, less than the one packet that the PC's receive
         // buffer holds, not loopback's 64 KB: with those, once that buffer has filled, the windows the
         // PC offers are too small for a segment and the connection crawls at a few KB/s or stalls.
-        // Mono has no managed TCP_MAXSEG, so it is set through libc.
-        const int IPPROTO_TCP = 6, TCP_MAXSEG = 2;
+        // Mono has no managed TCP_MAXSEG, nor a way to read a send queue, so both go through libc.
+        const int IPPROTO_TCP = 6, TCP_MAXSEG = 2, TIOCOUTQ = 0x5411;
         [DllImport("libc")]
         static extern int setsockopt(IntPtr socket, int level, int name, ref int value, int length);
+        [DllImport("libc")]
+        static extern int ioctl(IntPtr socket, int request, out int value);
+
+        // Bytes sent on s that the PC's side has not yet acknowledged.
+        static int Unsent(Socket s)
+        {
+            int bytes;
+            ioctl(s.Handle, TIOCOUTQ, out bytes);
+            return bytes;
+        }
 
         static TcpListener Listen(int port)
         {
