@@ -188,7 +188,7 @@ namespace NetProwler
                 // Each call passes two wires with their expected partners, then the remote
                 // positions those wires must match. The rows line up with the pair labels drawn at
                 // Y+136, 156 and 176 by the voice screen.
-                if (Pair_is_split(1, 7, 6, 2, 1, 2))
+                if (Pair_is_split(1, 7, 6, 2, 2, 7))
                     graphicsObj.DrawString(Split[(int)Language], myFont, myBrushRed, X + 260, Y + 136);
                 if (Pair_is_split(2, 6, 5, 3, 3, 6))
                     graphicsObj.DrawString(Split[(int)Language], myFont, myBrushRed, X + 260, Y + 156);

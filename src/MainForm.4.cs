@@ -245,12 +245,11 @@ namespace NetProwler
                         if (sgroup[pcount] == 0)
                         {
                             sgroup[pcount] = spos;
+                            // spos drops once per group, so the nine wires' at most four groups
+                            // get levels 4 to 1.
+                            spos--;
                         }
                         group = sgroup[pcount];
-                        // spos drops for every shorted wire, including those already grouped. So
-                        // each later group gets a level lowered by the number of shorted wires
-                        // seen so far, not by the number of groups.
-                        spos--;
                         for (pcount1 = 0; pcount1 < 9; pcount1++)
                         {
                             if (sgroup[pcount1] == 0)
@@ -258,7 +257,7 @@ namespace NetProwler
                                 // Unassigned wires join this group if they point back at wire
                                 // pcount + 1 or share its target. For example, with Split_wire[0]
                                 // = 2 and Split_wire[1] = 1, both wires get level 4 and are drawn
-                                // at row 75, offset 21. spos then drops to 2.
+                                // at row 75, offset 21. spos then drops to 3.
                                 if ((Split_wire[pcount1] == pcount + 1) || (Split_wire[pcount1] == Split_wire[pcount]))
                                     sgroup[pcount1] = group;
                             }

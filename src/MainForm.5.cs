@@ -286,9 +286,8 @@ namespace NetProwler
 					// The padding spaces after "V" are kept the same as in the minimum-voltage
 					// string above.
 					DisplayString1 = String.Format("{0:f1} V    ", Enet_volts_high);	// Maximum PoE voltage (full load)
-					// The colour of the full-load reading also comes from Enet_volts_min, so both
-					// rows always share one colour.
-					if (Enet_volts_min >= 48)
+					// The full-load reading has the same 48 V threshold, on its own value.
+					if (Enet_volts_high >= 48)
 						{
 						graphicsObj.DrawString(DisplayString1, myFont, myBrushDarkGreen, X+150, Y+190);
 						}
@@ -802,7 +801,8 @@ namespace NetProwler
         {
 			Get_File_Directory();
 			// The selected index is cast to byte, so only the first 256 entries can be addressed.
-			restore_file_data((byte) FileSelectValue.SelectedIndex);
+			// With no test selected (-1) there is nothing to restore.
+			if (FileSelectValue.SelectedIndex >= 0) restore_file_data((byte) FileSelectValue.SelectedIndex);
 			// Refresh forces a repaint so the restored test shows at once.
 			this.Refresh();
 		}
@@ -852,8 +852,8 @@ namespace NetProwler
 		{
 			// The bitmap is built before the dialog, so it captures the current test even if the
 			// user cancels.
-			Bitmap myBitmap = setupBitmap();
-			SaveFileDialog saveImageFileDialog = new SaveFileDialog();
+			using Bitmap myBitmap = setupBitmap();
+			using SaveFileDialog saveImageFileDialog = new SaveFileDialog();
 			saveImageFileDialog.Title = "Select output file:";
 			saveImageFileDialog.Filter = "JPeg Image|*.jpg";
 			// The test name is the default file name, and an empty name leaves the box blank.

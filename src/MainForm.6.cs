@@ -24,7 +24,7 @@ namespace NetProwler
 		*/
         private void printFileToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            this.setupBitmap();
+            this.setupBitmap().Dispose();
             PrintDialog printDialog1 = new PrintDialog();
             printDialog1.Document = printDocument1;
             DialogResult result = printDialog1.ShowDialog();
@@ -56,11 +56,11 @@ namespace NetProwler
                 scale_factor = x_scale;
             int new_width = (int)(memory_image_width * scale_factor);
             int new_height = (int)(memory_image_heigth * scale_factor);
-            Bitmap print_bitmap = new Bitmap(new_width, new_height);
+            using Bitmap print_bitmap = new Bitmap(new_width, new_height);
             // The bitmap is marked 1200 dpi, 3.2 x 2.4 inches.
             print_bitmap.SetResolution(1200, 1200);
 
-            Graphics graphics = Graphics.FromImage(print_bitmap);
+            using Graphics graphics = Graphics.FromImage(print_bitmap);
             graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
             graphics.DrawImage(memoryImage, 0, 0, new_width, new_height);
             // Draws at offset 100,100 in page units (hundredths of an inch), so the image sits one
@@ -427,7 +427,7 @@ namespace NetProwler
                 ListSelectValue.Visible = false;
             }
 
-            Bitmap screenImage = new Bitmap(this.panel1.Bounds.Width, this.panel1.Bounds.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            using Bitmap screenImage = new Bitmap(this.panel1.Bounds.Width, this.panel1.Bounds.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 
 
             // Invalidate followed by DoEvents lets the panel repaint with the data just restored
@@ -443,7 +443,7 @@ namespace NetProwler
             if (ListSelectValue.Visible) ListSelectValue.DrawToBitmap(screenImage, ListSelectValue.Bounds);
 
      
-            Graphics graphics = Graphics.FromImage(screenImage);
+            using Graphics graphics = Graphics.FromImage(screenImage);
 
             // Draws the top, left and right border lines down to y = 217 onto the capture before
             // cloning. The bottom edge is left open.
@@ -451,12 +451,13 @@ namespace NetProwler
             graphics.DrawLine(myPen5, 1, 1, 1, 217);
             graphics.DrawLine(myPen5, 319, 1, 319, 217);
 
+            memoryImage?.Dispose();
             memoryImage = screenImage.Clone(captureRectangle, screenImage.PixelFormat);
 
-            Bitmap newMemoryImage = new Bitmap(new_width, new_height);
+            using Bitmap newMemoryImage = new Bitmap(new_width, new_height);
             newMemoryImage.SetResolution(1200, 1200);
 
-            Graphics newGraphics = Graphics.FromImage(newMemoryImage);
+            using Graphics newGraphics = Graphics.FromImage(newMemoryImage);
             newGraphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
             newGraphics.DrawImage(memoryImage, 0, 0, new_width, new_height);
 
@@ -483,10 +484,9 @@ namespace NetProwler
 
             if (save_pdf.ShowDialog() == DialogResult.OK)
             {
-                // The count is checked only after the dialog, so an empty list returns with no
-                // file created. Selected items are filtered later, so a list with no selection
-                // still writes an empty PDF.
-                if (FileSelectValue.Items.Count == 0)
+                // The count is checked only after the dialog, so an empty list, or one with no
+                // test selected, returns with no file created: a PDF needs at least one page.
+                if (FileSelectValue.Items.Count == 0 || FileSelectValue.SelectedIndex < 0)
                 {
                     return;
                 }
@@ -753,7 +753,7 @@ namespace NetProwler
                     csv.WriteLine(row);
                 }
             }
-            restore_file_data((byte)FileSelectValue.SelectedIndex);
+            if (FileSelectValue.SelectedIndex >= 0) restore_file_data((byte)FileSelectValue.SelectedIndex);
         }
 
         /*
@@ -1055,6 +1055,9 @@ namespace NetProwler
 
                 SocketPacket theSockId = (SocketPacket)asyn.AsyncState;
                 int iRx = theSockId.thisSocket.EndReceive(asyn);
+                // 0 bytes: the tester has closed the connection. There is no command to take, and
+                // no further receive is armed.
+                if (iRx == 0) return;
                 Array.Copy(theSockId.dataBuffer, 0, RX_PKT, 0, iRx);
 
                 // Byte 0 is the command. Payload values start at byte 1 and are read with
@@ -1200,9 +1203,9 @@ namespace NetProwler
                 {
                     // Parse the entered IP address
                     IPAddress ip = IPAddress.Parse(dstIpAddresst.Text);
-                    // Convert.ToInt16 throws for ports above 32767 and for non-numeric text. Those
-                    // are not SocketExceptions, so they are not caught here.
-                    int iPortNo = System.Convert.ToInt16(dstPort.Text);
+                    // Ports run from 0 to 65535. Text that is not such a number, like an address
+                    // that does not parse, is reported by the handler below.
+                    int iPortNo = System.Convert.ToUInt16(dstPort.Text);
                     // Create the socket instance
                     m_clientSocket = new Socket(ip.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
 
@@ -1224,6 +1227,10 @@ namespace NetProwler
                     string str;
                     str = "\nConnection failed, is the server running?\n" + se.Message;
                     MessageBox.Show(str);
+                }
+                catch (Exception fe) when (fe is FormatException || fe is OverflowException)
+                {
+                    HandleException(this.Name + ":" + System.Reflection.MethodInfo.GetCurrentMethod(), fe);
                 }
             }
             else
@@ -1261,6 +1268,9 @@ namespace NetProwler
             }
             catch (SocketException se)
             {
+                // As for the data socket: a dropped connection is still closed.
+                m_clientSocket.Close();
+                m_clientSocket = null;
                 string str = "\nControl socket shutdown failed\n" + se.Message;
                 MessageBox.Show(str);
             }
@@ -1284,6 +1294,9 @@ namespace NetProwler
             }
             catch (SocketException se)
             {
+                // Shutdown fails on a connection the tester has dropped; the socket is still closed.
+                dataSock.Close();
+                dataSock = null;
                 string str = "\nData socket shutdown failed\n" + se.Message;
                 MessageBox.Show(str);
             }

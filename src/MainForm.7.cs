@@ -101,7 +101,7 @@ namespace NetProwler
                     m_clientSocket.Send(data);
                 }
             }
-            catch (IOException e)
+            catch (System.Net.Sockets.SocketException e)
             {
                 Console.WriteLine(e.ToString());
                 Console.Write(e.StackTrace);
@@ -348,7 +348,7 @@ namespace NetProwler
                     m_clientSocket.Send(data);
                 }
             }
-            catch (IOException e)
+            catch (System.Net.Sockets.SocketException e)
             {
                 Console.WriteLine(e.ToString());
                 Console.Write(e.StackTrace);
@@ -367,7 +367,7 @@ namespace NetProwler
                     m_clientSocket.Send(data);
                 }
             }
-            catch (IOException e)
+            catch (System.Net.Sockets.SocketException e)
             {
                 Console.WriteLine(e.ToString());
                 Console.Write(e.StackTrace);
@@ -398,7 +398,7 @@ namespace NetProwler
                     m_clientSocket.Send(data);
                 }
             }
-            catch (IOException e)
+            catch (System.Net.Sockets.SocketException e)
             {
                 Console.WriteLine(e.ToString());
                 Console.Write(e.StackTrace);
@@ -416,7 +416,7 @@ namespace NetProwler
                     m_clientSocket.Send(data);
                 }
             }
-            catch (IOException e)
+            catch (System.Net.Sockets.SocketException e)
             {
                 Console.WriteLine(e.ToString());
                 Console.Write(e.StackTrace);
@@ -705,7 +705,7 @@ namespace NetProwler
                     }
                     // Reloads the file that was selected in the list, since the export loop left
                     // the last exported file in the buffers.
-                    restore_file_data((byte)FileSelectValue.SelectedIndex);
+                    if (FileSelectValue.SelectedIndex >= 0) restore_file_data((byte)FileSelectValue.SelectedIndex);
 
 
 
@@ -774,7 +774,7 @@ namespace NetProwler
 
             // The capture bitmap takes the panel's full size, but only the top-left 320x240 is
             // drawn and cloned.
-            Bitmap bmpScreenshot = new Bitmap(panel1.Bounds.Width, panel1.Bounds.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            using Bitmap bmpScreenshot = new Bitmap(panel1.Bounds.Width, panel1.Bounds.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 
             Invalidate();
             Application.DoEvents();
@@ -785,18 +785,19 @@ namespace NetProwler
             {
                 panel1.DrawToBitmap(bmpScreenshot, bounds);
                 if (ListSelectValue.Visible) ListSelectValue.DrawToBitmap(bmpScreenshot, ListSelectValue.Bounds);
-                Graphics g1 = Graphics.FromImage((Image)bmpScreenshot);
+                using Graphics g1 = Graphics.FromImage((Image)bmpScreenshot);
                 // Draws the top, left and right border lines down to y 217. There is no bottom
                 // line.
                 g1.DrawLine(myPen5,1,1,319,1);
                 g1.DrawLine(myPen5,1,1,1,217);
                 g1.DrawLine(myPen5,319,1,319,217);
+                memoryImage?.Dispose();
                 memoryImage = bmpScreenshot.Clone(bounds, bmpScreenshot.PixelFormat);
             }
 
             Bitmap image_to_print = new Bitmap(x_new_res, y_new_res);
             image_to_print.SetResolution(1200.0f, 1200.0f);
-            Graphics bmGraphics = Graphics.FromImage(image_to_print);
+            using Graphics bmGraphics = Graphics.FromImage(image_to_print);
             bmGraphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
             bmGraphics.DrawImage(memoryImage, 0, 0, x_new_res, y_new_res);
 
@@ -851,7 +852,7 @@ namespace NetProwler
         }
         private Boolean isDriverInstalled(String instanceID)
         {
-            System.Diagnostics.EventLog log = new System.Diagnostics.EventLog("System", ".");
+            using System.Diagnostics.EventLog log = new System.Diagnostics.EventLog("System", ".");
 
             Console.WriteLine(instanceID + "\n");
 
@@ -959,9 +960,8 @@ namespace NetProwler
             if (Changed == true) SaveFile(true);
 
             Shutdown();
-            // Components are disposed only when this.Disposing is true, which is the form's own
-            // state, not the disposing parameter.
-            if (this.Disposing)
+            // Components are disposed when Dispose is called, not when the finalizer runs.
+            if (disposing)
             {
                 if (components != null)
                 {

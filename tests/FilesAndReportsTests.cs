@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -149,6 +150,49 @@ namespace NetProwler.Tests
                 Assert.True(Enumerable.Range(0, 210).Any(i => Enumerable.Range(0, 40).Any(j => image.GetPixel(60 + i * 4, 250 + j * 4).GetBrightness() < 0.3)));
         }
 
+        static bool Red(Bitmap image, int left, int right, int top, int bottom)
+        {
+            for (int x = left; x < right; x += 4)
+                for (int y = top; y < bottom; y += 4)
+                {
+                    Color c = image.GetPixel(x, y);
+                    if (c.R > 200 && c.G < 80 && c.B < 80) return true;
+                }
+            return false;
+        }
+
+        [Fact]
+        public void SavedImagesMarkASplitFirstVoicePairAndFourShortedPairs()
+        {
+            byte[] unit = File.ReadAllBytes("unit.dat");
+            int size = Marshal.SizeOf(typeof(file_type));
+            int mode = (int)Marshal.OffsetOf(typeof(file_type), "mode");
+            int wires = (int)Marshal.OffsetOf(typeof(file_type), "x_val");
+            int partners = (int)Marshal.OffsetOf(typeof(file_type), "Split_wire");
+            // The voice test (remote found) tested for splits: its first pair's wires 1 and 6 sit
+            // at their remote places (117 and 132 on the voice screen), but wire 1 is not paired
+            // with its partner.
+            unit[2 * size + mode + 1] |= 0x01;
+            unit[2 * size + wires + 1] = 117;
+            unit[2 * size + wires + 6] = 132;
+            Array.Copy(new byte[] { 0, 0, 6, 5, 4, 3, 2, 0, 0 }, 0, unit, 2 * size + partners, 9);
+            // The data test with each of its four pairs shorted within itself.
+            unit[size + mode + 1] |= 0x08;
+            Array.Copy(new byte[] { 2, 1, 6, 5, 4, 3, 8, 7, 0 }, 0, unit, size + partners, 9);
+            File.WriteAllBytes("unit.dat", unit);
+
+            OpenAndSelect(2);
+            Ui.Answering(() => Ui.Click(form, "printToolStripMenuItem"), Path.Combine(folder, "voice.jpg"));
+            // "Split" in red at the right of the first pair's row (Y + 136, 12 pixels a screen pixel).
+            using (var image = new Bitmap("voice.jpg"))
+                Assert.True(Red(image, 3120, 3800, 1640, 1860));
+            OpenAndSelect(1);
+            Ui.Answering(() => Ui.Click(form, "printToolStripMenuItem"), Path.Combine(folder, "data.jpg"));
+            // Four groups of shorts take the four levels, the lowest at Y + 105.
+            using (var image = new Bitmap("data.jpg"))
+                Assert.True(Red(image, 400, 2400, 1220, 1280));
+        }
+
         [Fact]
         public void PrintImageSendsTheScreenToThePrinter()
         {
@@ -174,6 +218,10 @@ namespace NetProwler.Tests
             Ui.Answering(() => Ui.Click(form, "savePDFToolStripMenuItem"), Path.Combine(folder, "empty.pdf"));
             Ui.Answering(() => Ui.Click(form, "createListPdfToolStripMenuItem"), Path.Combine(folder, "empty-list.pdf"));
             Assert.Empty(Directory.GetFiles(folder, "empty*"));
+            // Tests listed, none of them selected: no report PDF either.
+            OpenAndSelect();
+            Ui.Answering(() => Ui.Click(form, "savePDFToolStripMenuItem"), Path.Combine(folder, "none.pdf"));
+            Assert.False(File.Exists("none.pdf"));
         }
     }
 }

@@ -1,6 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Windows.Forms;
 using Xunit;
 
@@ -87,6 +90,51 @@ namespace NetProwler.Tests
             var said = Ui.Answering(() => Ui.Click(form, "buttonConnect"), "OK");
             Assert.Equal("IP Address and Port Number are required to connect to the Server\n", said[0]);
             Assert.False(Ui.Get<Button>(form, "start_Renamed").Enabled);
+            // A port that is not a number is reported, and Connect can be pressed again.
+            Ui.Get<TextBox>(form, "dstIpAddresst").Text = "127.0.0.1";
+            Ui.Get<TextBox>(form, "dstPort").Text = "73x";
+            said = Ui.Answering(() => Ui.Click(form, "buttonConnect"), "OK");
+            Assert.EndsWith("Input string was not in a correct format.", said[0]);
+            Assert.True(Ui.Get<Button>(form, "buttonConnect").Enabled);
+            Assert.False(Ui.Get<Button>(form, "start_Renamed").Enabled);
+        }
+
+        [Fact]
+        public void WhenTheTesterClosesTheConnectionThePcStopsReadingAndStartAndAbortStillWork()
+        {
+            // The test's own tester, on a port above 32767 (Linux gives one for port 0). It ends a
+            // run and closes the connection.
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Ui.Get<TextBox>(form, "dstIpAddresst").Text = "127.0.0.1";
+            Ui.Get<TextBox>(form, "dstPort").Text = ((IPEndPoint)listener.LocalEndpoint).Port.ToString();
+            Ui.Click(form, "buttonConnect");
+            using (Socket control = listener.AcceptSocket())
+            {
+                listener.Stop();
+                control.Send(new[] { (byte)ProwlerDefines.CMD_MANUAL_THRPUT_END });
+                control.Shutdown(SocketShutdown.Send);
+                Ui.WaitFor(() => Box("rxInfoSize") != "");
+                Ui.Pump(1000);
+                // The end of the run is taken and acknowledged once; the closed connection is not
+                // read again.
+                var acks = new byte[4096];
+                Assert.Equal(1, control.Receive(acks));
+                Assert.Equal((byte)TP_COMMAND.CMD_Stop_Ack, acks[0]);
+            }
+            Ui.Pump(300);
+            var said = Ui.Answering(() =>
+            {
+                Ui.Click(form, "start_Renamed");
+                Ui.Pump(300);
+                Ui.Click(form, "start_Renamed");
+            }, "OK", "OK");
+            Assert.Empty(said);
+            Assert.Equal("Start", Ui.Get<Button>(form, "start_Renamed").Text);
+            Assert.True(Ui.Get<RadioButton>(form, "tcp").Enabled);
+            said = Ui.Answering(() => Ui.Click(form, "buttonConnect"), "OK");
+            Assert.StartsWith("\nControl socket shutdown failed", said.Single());
+            Assert.True(Ui.Get<TextBox>(form, "dstIpAddresst").Enabled);
         }
 
         [Fact]
