@@ -133,15 +133,7 @@ namespace NetProwler.Tests
             {
                 Assert.Equal(new Size(3840, 2880), image.Size);
                 // The red FAIL verdict of the voice test is in the picture.
-                Color fail = image.GetPixel(0, 0);
-                bool red = false;
-                for (int x = 2000; x < 2600 && !red; x += 4)
-                    for (int y = 700; y < 1000 && !red; y += 4)
-                    {
-                        Color c = image.GetPixel(x, y);
-                        red = c.R > 200 && c.G < 80 && c.B < 80;
-                    }
-                Assert.True(red);
+                Assert.True(Red(image, 2000, 2600, 700, 1000));
             }
             OpenAndSelect(4);
             Ui.Answering(() => Ui.Click(form, "printToolStripMenuItem"), Path.Combine(folder, "list.jpg"));
