@@ -67,7 +67,7 @@ namespace NetProwler
             this.delay = new TextBox();
             this.label10 = new Label();
             this.dataSize = new TextBox();
-            this.start_Renamed = new Button();
+            this.buttonStart = new Button();
             this.result = new Label();
             this.txLabel = new Label();
             this.txInfoSizeLabel = new Label();
@@ -245,7 +245,7 @@ namespace NetProwler
             // ThrouputTab
             //
             this.ThrouputTab.Controls.AddRange(new Control[] { this.label9, this.dstIpAddresst, this.label8, this.dstPort, this.buttonConnect,
-                this.udp, this.tcp, this.label11, this.delay, this.label10, this.dataSize, this.start_Renamed, this.result,
+                this.udp, this.tcp, this.label11, this.delay, this.label10, this.dataSize, this.buttonStart, this.result,
                 this.txLabel, this.txInfoSizeLabel, this.txInfoSize, this.txInfoDurationLabel, this.txInfoDuration, this.txInfoThroughputLabel, this.txInfoThroughput,
                 this.rxLabel, this.rxInfoSizeLabel, this.rxInfoSize, this.rxInfoDurationLabel, this.rxInfoDuration, this.rxInfoThroughputLabel, this.rxInfoThroughput,
                 this.txProgressBar, this.rxProgressBar, this.rxPercent });
@@ -282,11 +282,11 @@ namespace NetProwler
             this.label10.Text = "Data Size (KB)";
             this.dataSize.Location = new Point(485, 50);
             this.dataSize.Size = new Size(80, 22);
-            this.start_Renamed.Enabled = false;
-            this.start_Renamed.Location = new Point(580, 46);
-            this.start_Renamed.Size = new Size(130, 28);
-            this.start_Renamed.Text = "Start";
-            this.start_Renamed.Click += new System.EventHandler(this.start_Renamed_Click);
+            this.buttonStart.Enabled = false;
+            this.buttonStart.Location = new Point(580, 46);
+            this.buttonStart.Size = new Size(130, 28);
+            this.buttonStart.Text = "Start";
+            this.buttonStart.Click += new System.EventHandler(this.buttonStart_Click);
             this.result.Location = new Point(10, 90);
             this.result.Size = new Size(300, 18);
             this.result.Text = "Results for UDP";

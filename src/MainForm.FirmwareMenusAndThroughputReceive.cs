@@ -782,7 +782,7 @@ namespace NetProwler
             label3.Text = Test_Name[Language];
             FirmwareUpdateTab.Text = Firmware_Update_text[Language];
             buttonConnect.Text = Connect[Language];
-            start_Renamed.Text = start_text[Language];
+            buttonStart.Text = start_text[Language];
             label11.Text = Delay_ms[Language];
             label10.Text = Data_Size_KB[Language];
             if (tcp.Checked) result.Text = Results_for_TCP[Language];
@@ -1216,7 +1216,7 @@ namespace NetProwler
 
                     dstIpAddresst.Enabled = false;
                     dstPort.Enabled = false;
-                    start_Renamed.Enabled = true;
+                    buttonStart.Enabled = true;
                     buttonConnect.Text = "Disconnect";
                     connectStatus = true;
                     //Watch for data
@@ -1237,7 +1237,7 @@ namespace NetProwler
             {
                 dstIpAddresst.Enabled = true;
                 dstPort.Enabled = true;
-                start_Renamed.Enabled = false;
+                buttonStart.Enabled = false;
                 buttonConnect.Text = "Connect";
                 connectStatus = false;
 
@@ -1374,7 +1374,7 @@ namespace NetProwler
             }
         }
 
-        private void start_Renamed_Click(object sender, EventArgs e)
+        private void buttonStart_Click(object sender, EventArgs e)
         {
             // A run is going on from start() until stop() enables the transport choice again;
             // the button text is not used, as Refresh_Language translates it.

@@ -131,7 +131,7 @@ namespace NetProwler
             rxPercent.Text = "";
             tcp.Enabled = true;
             udp.Enabled = true;
-            start_Renamed.Text = START;
+            buttonStart.Text = START;
 
         }
 
@@ -159,7 +159,7 @@ namespace NetProwler
  
             tcp.Enabled = false;
             udp.Enabled = false;
-            start_Renamed.Text = ABORT;
+            buttonStart.Text = ABORT;
 
             // An empty delay field falls back to 4 ms between packets.
             if (delay.Text.Trim().Length == 0)
@@ -309,7 +309,7 @@ namespace NetProwler
                 this.rxInfoDuration.Text = String.Format("{0:f1} Seconds", time);
                 this.rxInfoThroughput.Text = String.Format("{0:f3} Mbps", tp);
 
-                this.start_Renamed.Text = START;
+                this.buttonStart.Text = START;
 
 
             }));

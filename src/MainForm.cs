@@ -462,7 +462,7 @@ namespace NetProwler
         private System.Windows.Forms.TextBox textBox1;
         //throuput tab
         private System.Windows.Forms.TabPage ThrouputTab;
-        private System.Windows.Forms.Button start_Renamed;
+        private System.Windows.Forms.Button buttonStart;
         private System.Windows.Forms.TextBox dataSize;
         private System.Windows.Forms.Label label10;
         private System.Windows.Forms.TextBox delay;

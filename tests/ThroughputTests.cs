@@ -64,7 +64,7 @@ namespace NetProwler.Tests
         void Run(string sizeKB)
         {
             Ui.Get<TextBox>(form, "dataSize").Text = sizeKB;
-            Ui.Click(form, "start_Renamed");
+            Ui.Click(form, "buttonStart");
             // The run has ended when stop() gives the transport choice back.
             Ui.WaitFor(() => Box("rxInfoSize") != "" && Ui.Get<RadioButton>(form, "udp").Enabled, 20000);
             Ui.Pump(300);
@@ -73,7 +73,7 @@ namespace NetProwler.Tests
         [Fact]
         public void ConnectEnablesStartAndDisconnectFreesTheAddress()
         {
-            var start = Ui.Get<Button>(form, "start_Renamed");
+            var start = Ui.Get<Button>(form, "buttonStart");
             Assert.False(start.Enabled);
             Connect();
             Assert.True(start.Enabled);
@@ -89,14 +89,14 @@ namespace NetProwler.Tests
         {
             var said = Ui.Answering(() => Ui.Click(form, "buttonConnect"), "OK");
             Assert.Equal("IP Address and Port Number are required to connect to the Server\n", said[0]);
-            Assert.False(Ui.Get<Button>(form, "start_Renamed").Enabled);
+            Assert.False(Ui.Get<Button>(form, "buttonStart").Enabled);
             // A port that is not a number is reported, and Connect can be pressed again.
             Ui.Get<TextBox>(form, "dstIpAddresst").Text = "127.0.0.1";
             Ui.Get<TextBox>(form, "dstPort").Text = "73x";
             said = Ui.Answering(() => Ui.Click(form, "buttonConnect"), "OK");
             Assert.EndsWith("Input string was not in a correct format.", said[0]);
             Assert.True(Ui.Get<Button>(form, "buttonConnect").Enabled);
-            Assert.False(Ui.Get<Button>(form, "start_Renamed").Enabled);
+            Assert.False(Ui.Get<Button>(form, "buttonStart").Enabled);
         }
 
         [Fact]
@@ -125,12 +125,12 @@ namespace NetProwler.Tests
             Ui.Pump(300);
             var said = Ui.Answering(() =>
             {
-                Ui.Click(form, "start_Renamed");
+                Ui.Click(form, "buttonStart");
                 Ui.Pump(300);
-                Ui.Click(form, "start_Renamed");
+                Ui.Click(form, "buttonStart");
             }, "OK", "OK");
             Assert.Empty(said);
-            Assert.Equal("Start", Ui.Get<Button>(form, "start_Renamed").Text);
+            Assert.Equal("Start", Ui.Get<Button>(form, "buttonStart").Text);
             Assert.True(Ui.Get<RadioButton>(form, "tcp").Enabled);
             said = Ui.Answering(() => Ui.Click(form, "buttonConnect"), "OK");
             Assert.StartsWith("\nControl socket shutdown failed", said.Single());
@@ -155,7 +155,7 @@ namespace NetProwler.Tests
             Run("30");
             Assert.Equal("30800 Bytes", Box("txInfoSize"));
             Assert.Equal("30800 Bytes", Box("rxInfoSize"));
-            Assert.Equal("Start", Ui.Get<Button>(form, "start_Renamed").Text);
+            Assert.Equal("Start", Ui.Get<Button>(form, "buttonStart").Text);
         }
 
         [Fact]
@@ -165,7 +165,7 @@ namespace NetProwler.Tests
             Ui.Get<RadioButton>(form, "tcp").Checked = true;
             Ui.Get<TextBox>(form, "delay").Text = "1";
             Ui.Get<TextBox>(form, "dataSize").Text = "1000";
-            Ui.Click(form, "start_Renamed");
+            Ui.Click(form, "buttonStart");
             // Four times while the data comes back, stop pumping messages for a second: the receive
             // callbacks wait on Invoke, so the PC falls behind.
             foreach (int packets in new[] { 100, 250, 400, 550 })
@@ -176,7 +176,7 @@ namespace NetProwler.Tests
             Ui.WaitFor(() => Box("rxInfoSize") != "" && Ui.Get<RadioButton>(form, "udp").Enabled, 30000);
             Assert.Equal("1024800 Bytes", Box("txInfoSize"));
             Assert.Equal("1024800 Bytes", Box("rxInfoSize"));
-            Assert.Equal("Start", Ui.Get<Button>(form, "start_Renamed").Text);
+            Assert.Equal("Start", Ui.Get<Button>(form, "buttonStart").Text);
         }
 
         [Fact]
@@ -184,12 +184,12 @@ namespace NetProwler.Tests
         {
             Connect();
             Ui.Get<TextBox>(form, "dataSize").Text = "2048";
-            Ui.Click(form, "start_Renamed");
+            Ui.Click(form, "buttonStart");
             Ui.Pump(800);
-            Assert.Equal("Abort", Ui.Get<Button>(form, "start_Renamed").Text);
-            Ui.Answering(() => Ui.Click(form, "start_Renamed"), "OK", "OK");
+            Assert.Equal("Abort", Ui.Get<Button>(form, "buttonStart").Text);
+            Ui.Answering(() => Ui.Click(form, "buttonStart"), "OK", "OK");
             Ui.Pump(1000);
-            Assert.Equal("Start", Ui.Get<Button>(form, "start_Renamed").Text);
+            Assert.Equal("Start", Ui.Get<Button>(form, "buttonStart").Text);
             Assert.Equal("", Box("txInfoSize"));
             Assert.Equal("", Box("rxInfoSize"));
             Assert.True(Ui.Get<RadioButton>(form, "tcp").Enabled);
@@ -204,7 +204,7 @@ namespace NetProwler.Tests
             Run("30");
             Ui.Get<TextBox>(form, "delay").Text = "fast";
             Ui.Get<TextBox>(form, "dataSize").Text = "10";
-            var said = Ui.Answering(() => Ui.Click(form, "start_Renamed"), "OK");
+            var said = Ui.Answering(() => Ui.Click(form, "buttonStart"), "OK");
             Assert.Contains("start", said[0]);
             Assert.Equal(1, Ui.Get<int>(form, "Delay"));
             Ui.WaitFor(() => Box("rxInfoSize") != "", 20000);
@@ -212,7 +212,7 @@ namespace NetProwler.Tests
             Ui.WaitFor(() => Ui.Get<RadioButton>(form, "udp").Enabled, 20000);
             Assert.Equal("30800 Bytes", Box("txInfoSize"));
             Assert.Equal("30800 Bytes", Box("rxInfoSize"));
-            Assert.Equal("Start", Ui.Get<Button>(form, "start_Renamed").Text);
+            Assert.Equal("Start", Ui.Get<Button>(form, "buttonStart").Text);
         }
     }
 }

@@ -7,13 +7,13 @@ using Xunit;
 namespace NetProwler.Tests
 {
     /// <summary>Reading, viewing, deleting, clearing and exporting tests on the simulated unit.</summary>
-    public class UnitJobsTests : IDisposable
+    public class UnitResultsTests : IDisposable
     {
         readonly string folder = Ui.Folder();
         readonly MainForm form;
         readonly ListBox tests;
 
-        public UnitJobsTests()
+        public UnitResultsTests()
         {
             form = Ui.Start();
             tests = Ui.Get<ListBox>(form, "FileSelectValue");
