@@ -1076,7 +1076,7 @@ namespace NetProwler
                         {
                             PacketSize = BitConverter.ToInt16(RX_PKT, 1);
                             throughput = true;
-                            if (transport_type == 1)
+                            if (transport_type == TCP)
                             {
                                 sendTCPData();
                             }
@@ -1116,7 +1116,7 @@ namespace NetProwler
 
 
                             sendThroughputStartAck();
-                            if (transport_type == 1)
+                            if (transport_type == TCP)
                             {
                                 receiveTCPData();
                             }
@@ -1130,7 +1130,7 @@ namespace NetProwler
                     case (byte)ProwlerDefines.CMD_MANUAL_THRPUT_END:
                         if (!isAbort)
                         {
-                            if (transport_type == 0)
+                            if (transport_type == UDP)
                             { //udp
 
                             }
@@ -1355,7 +1355,7 @@ namespace NetProwler
                 txInfoThroughput.Text = "";
                 // 1 selects TCP and 0 selects UDP. OnDataReceived branches on this value for
                 // sending, receiving and shutdown.
-                transport_type = 1;
+                transport_type = TCP;
             }
         }
 
@@ -1370,7 +1370,7 @@ namespace NetProwler
                 txInfoDuration.Text = "";
                 rxInfoThroughput.Text = "";
                 txInfoThroughput.Text = "";
-                transport_type = 0;
+                transport_type = UDP;
             }
         }
 

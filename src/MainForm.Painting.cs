@@ -158,11 +158,11 @@ namespace NetProwler
 
             // Bit 32 gates the whole panel. With it clear, no speed, MDI or duplex text appears,
             // not even the fallback labels.
-            if ((Port_Status_link & 32) != 0) {
+            if ((Port_Status_link & PORT_STATUS_LINK_GOOD) != 0) {
 
                // Bit 1024 set gives "100 Base-TX" and clear gives "10 Base-T". For example, 0x0620
                // (32 + 512 + 1024) shows 100 Base-TX, MDI-X and FDX.
-               if ((Port_Status_link & 1024) != 0) {
+               if ((Port_Status_link & PORT_STAT_SPEED_100MBIT) != 0) {
 					graphicsObj.DrawString("100 Base-TX", myFont, myBrushBlack, X+5, Y+170);
 				}
                else {
@@ -171,14 +171,14 @@ namespace NetProwler
 
                // A clear bit 128 shows "MDI-X", so the crossover label is the default whenever the
                // link bit is set.
-               if ((Port_Status_link & 128) != 0) {
+               if ((Port_Status_link & PORT_MDIX_STATUS) != 0) {
 					graphicsObj.DrawString("MDI", myFont, myBrushBlack, X+5, Y+190);
 				}
                else {
 					graphicsObj.DrawString("MDI-X", myFont, myBrushBlack, X+5, Y+190);
 				}
 
-               if ((Port_Status_link & 512) != 0) {
+               if ((Port_Status_link & PORT_STAT_FULL_DUPLEX) != 0) {
 					graphicsObj.DrawString("FDX", myFont, myBrushBlack, X+60, Y+190);
 				}
                else {
@@ -187,7 +187,7 @@ namespace NetProwler
 
                // "Rev" is only added when bit 8192 is set. There is no opposite label, so nothing
                // is drawn in that spot otherwise.
-               if ((Port_Status_link & 8192) != 0) {
+               if ((Port_Status_link & PORT_REVERSED_POLARITY) != 0) {
 					graphicsObj.DrawString("Rev", myFont, myBrushBlack, X+100, Y+190);
 				}
 
@@ -203,29 +203,29 @@ namespace NetProwler
          private void Display_capability(ushort Port_Status_capability, ref Graphics graphicsObj)
          {
 
-            if ((Port_Status_capability & 64) != 0) {
+            if ((Port_Status_capability & PORT_AUTO_NEG_COMPLETE) != 0) {
 
                // Bits 1 and 2 pick one of three 10Base-T labels. If both are clear, the row stays
                // blank.
-               if (((Port_Status_capability & 2) != 0)  && ((Port_Status_capability & 1) != 0)) {
+               if (((Port_Status_capability & PORT_REMOTE_10BT_FD) != 0)  && ((Port_Status_capability & PORT_REMOTE_10BT) != 0)) {
                      graphicsObj.DrawString("  10Base-T     Full / Half Duplex", myFont, myBrushBlack, X+15, Y+70);
 					}
-               else if (((Port_Status_capability & 2) == 0)  && ((Port_Status_capability & 1) != 0)) {
+               else if (((Port_Status_capability & PORT_REMOTE_10BT_FD) == 0)  && ((Port_Status_capability & PORT_REMOTE_10BT) != 0)) {
                      graphicsObj.DrawString("  10Base-T     Half Duplex", myFont, myBrushBlack, X+15, Y+70);
 					}
-               else if (((Port_Status_capability & 2) != 0)  && ((Port_Status_capability & 1) == 0)) {
+               else if (((Port_Status_capability & PORT_REMOTE_10BT_FD) != 0)  && ((Port_Status_capability & PORT_REMOTE_10BT) == 0)) {
                      graphicsObj.DrawString("  10Base-T     Full Duplex", myFont, myBrushBlack, X+15, Y+70);
 					}
 
                // Bits 4 and 8 follow the same three-way pattern for the 100Base-TX row. If both
                // are clear, that row stays blank.
-               if (((Port_Status_capability & 8) != 0) &&  (Port_Status_capability & 0x04) != 0) {
+               if (((Port_Status_capability & PORT_REMOTE_100BTX_FD) != 0) &&  (Port_Status_capability & PORT_REMOTE_100BTX) != 0) {
                      graphicsObj.DrawString("100Base-TX   Full / Half Duplex", myFont, myBrushBlack, X+15, Y+90);
 					}
-               else if (((Port_Status_capability & 8) == 0)  && ((Port_Status_capability & 4) != 0)) {
+               else if (((Port_Status_capability & PORT_REMOTE_100BTX_FD) == 0)  && ((Port_Status_capability & PORT_REMOTE_100BTX) != 0)) {
                      graphicsObj.DrawString("100Base-TX   Half Duplex", myFont, myBrushBlack, X+15, Y+90);
 					}
-               else if (((Port_Status_capability & 8) != 0)  && ((Port_Status_capability & 4) == 0)) {
+               else if (((Port_Status_capability & PORT_REMOTE_100BTX_FD) != 0)  && ((Port_Status_capability & PORT_REMOTE_100BTX) == 0)) {
                      graphicsObj.DrawString("100Base-TX   Full Duplex", myFont, myBrushBlack, X+15, Y+90);
 					}
             }
@@ -238,7 +238,7 @@ namespace NetProwler
 
                // Flow control is checked even when bit 64 is clear, so it can show with no speed
                // rows.
-               if ((Port_Status_capability & 16) != 0)	{
+               if ((Port_Status_capability & PORT_REMOTE_SYM_PAUSE) != 0)	{
                      graphicsObj.DrawString(Link_Flow_Control[Language], myFont, myBrushBlack, X+160, Y+40);
 					}
 

@@ -164,7 +164,7 @@ namespace NetProwler
             // An empty delay field falls back to 4 ms between packets.
             if (delay.Text.Trim().Length == 0)
             {
-                delay.Text = "4";
+                delay.Text = DEFAULT_UDP_DELAY_MILLISECOND;
             }
 
             if (dataSize.Text.Trim().Length == 0)
@@ -635,12 +635,12 @@ namespace NetProwler
                             table.AddCell("MAC");
 
                             // A list slot is 108 * 64 bytes: 246 whole entries; past them lies the next list.
-                            for (i = 0; i < 108 * 64 / 28; i++)
+                            for (i = 0; i < MaxListSegments * 64 / LIST_ENTRY_SIZE; i++)
                             {
                                 // Each record is 28 bytes and list n starts at n * 108 * 64, where
                                 // the read, write and display code keep it, so list 2 entry 5
                                 // begins at 2*6912+140 = 13964.
-                                addr = Ping_List_number * 108 * 64 + (28 * i);
+                                addr = Ping_List_number * MaxListSegments * 64 + (LIST_ENTRY_SIZE * i);
                                 OnPacket1(ListBuffer, addr);
                                 if ((this.PingInfoList.ipaddr[0] != 0) || (this.PingInfoList.ipaddr[1] != 0) || (this.PingInfoList.ipaddr[2] != 0) || (this.PingInfoList.ipaddr[3] != 0))
                                 {
@@ -652,7 +652,7 @@ namespace NetProwler
                                     table.AddCell(DisplayString2);
                                 }
 
-                                // NewPage runs on every one of the 256 iterations, before the
+                                // NewPage runs on every one of the 246 iterations, before the
                                 // table is added.
                                 doc.NewPage();
                             }

@@ -408,11 +408,11 @@ namespace NetProwler
                 WriteToUSB(local_buffer);
 
                 byte[] local_buffer2 = new byte[64];
-                for (segment = 0; segment < 108; segment++)
+                for (segment = 0; segment < MaxListSegments; segment++)
                 {
                     // ListBuffer must hold (list_number+1)*6912 bytes, or Array.Copy throws.
-                    Array.Copy(ListBuffer, (int)(list_number * 108 * 64 + segment * 64), local_buffer2, 0, 64);
-                    progressBar1.Value = (int)((((double)segment) / 108) * 100);
+                    Array.Copy(ListBuffer, list_number * MaxListSegments * 64 + segment * 64, local_buffer2, 0, 64);
+                    progressBar1.Value = (int)((((double)segment) / MaxListSegments) * 100);
                     Application.DoEvents();    //Allow propogation
 
                     WriteToUSB(local_buffer2);
@@ -447,13 +447,13 @@ namespace NetProwler
                 local_buffer[1] = (byte)(list_number >> 8);
                 local_buffer[2] = (byte)(list_number);
                 WriteToUSB(local_buffer);
-                ReadCount = (UInt32)list_number * 108 * 64;
+                ReadCount = (UInt32)list_number * MaxListSegments * 64;
                 // Set only for the list loop and cleared after it, so later reads go back into
                 // programBuffer.
                 ListReadMode = true;
-                for (segment = 0; segment < 108; segment++)
+                for (segment = 0; segment < MaxListSegments; segment++)
                 {
-                    progressBar1.Value = (int)((((double)segment) / 108) * 100);
+                    progressBar1.Value = (int)((((double)segment) / MaxListSegments) * 100);
                     Application.DoEvents();    //Allow propogation
                     Readhidinput();
                 }
@@ -562,8 +562,8 @@ namespace NetProwler
         {
             UInt16 i, j, eflag, tempavail_list, temp_file_number;
             int tindex = 0;
-            UInt16[] Directory_List = new UInt16[256];
-            UInt16[] File_Number_List = new UInt16[256];
+            UInt16[] Directory_List = new UInt16[MAX_FILES];
+            UInt16[] File_Number_List = new UInt16[MAX_FILES];
             UInt16 file_order = 0xFFFF;
 
             tempavail_list = 0;
@@ -572,7 +572,7 @@ namespace NetProwler
             i = 0;
             Number_of_files = 0;
             file_order = 65535;
-            for (i = 0; i < 256; i++)
+            for (i = 0; i < MAX_FILES; i++)
             {
                 tindex = File_size * i;
                 OnPacket(programBuffer, tindex);
@@ -627,9 +627,9 @@ namespace NetProwler
             Get_File_Directory();
             ListSelectValue.Items.Add(string.Format("{0}\t\t\t{1}\t\t{2}",Device_Name[Language],"IP","MAC"));
             // A list slot is 108 * 64 bytes: 246 whole entries; past them lies the next list.
-            for (i = 0; i < 108 * 64 / 28; i++)
+            for (i = 0; i < MaxListSegments * 64 / LIST_ENTRY_SIZE; i++)
             {
-                tindex = Ping_List_number * 108 * 64 + 28 * i;
+                tindex = Ping_List_number * MaxListSegments * 64 + LIST_ENTRY_SIZE * i;
                 OnPacket1(ListBuffer, tindex);
                 if (!((PingInfoList.ipaddr[0] == 0) && (PingInfoList.ipaddr[1] == 0) && (PingInfoList.ipaddr[2] == 0) && (PingInfoList.ipaddr[3] == 0)))
                 {
@@ -657,9 +657,9 @@ namespace NetProwler
            // Add Column Header
             ListSelectValue.Items.Add(string.Format("{0}\t{1}\t{2}",Device_Name[Language],"IP","MAC"));
             // A list slot is 108 * 64 bytes: 246 whole entries; past them lies the next list.
-            for (i = 0; i < 108 * 64 / 28; i++)
+            for (i = 0; i < MaxListSegments * 64 / LIST_ENTRY_SIZE; i++)
             {
-                tindex = Ping_List_number * 108 * 64 + 28 * i;
+                tindex = Ping_List_number * MaxListSegments * 64 + LIST_ENTRY_SIZE * i;
                 OnPacket1(ListBuffer, tindex);
                 if (!((PingInfoList.ipaddr[0] == 0) && (PingInfoList.ipaddr[1] == 0) && (PingInfoList.ipaddr[2] == 0) && (PingInfoList.ipaddr[3] == 0)))
                 {
@@ -1223,7 +1223,7 @@ namespace NetProwler
         /// </summary>
         void display_coax_short(ref Graphics graphicsObj)
         {
-            if ((pair_short & 0x01) != 0) //pair short
+            if ((pair_short & SHORT1) != 0) //pair short
             {
                 graphicsObj.DrawLine(myPenRed, X + 96, Y + 59, X + 100, Y + 62);
                 graphicsObj.DrawString(Short[Language], myFont, myBrushRed, X + 270, Y + 136);

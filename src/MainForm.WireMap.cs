@@ -349,17 +349,17 @@ namespace NetProwler
                 {
                     // In voice mode the first pair is wires 2 and 7, matching the slot remap in
                     // display_wires. There is no fourth pair, so bit 3 is ignored.
-                    if ((pair_short & 1) != 0)
+                    if ((pair_short & SHORT1) != 0)
                     {
                         if (Wshort == true && (Split_wire[1] != 0 | Split_wire[6] != 0))
                             graphicsObj.DrawString(Short[Language], myFont, myBrushRed, X + 270, Y + 136);
                     }
-                    if ((pair_short & 2) != 0)
+                    if ((pair_short & SHORT2) != 0)
                     {
                         if (Wshort == true && (Split_wire[2] != 0 | Split_wire[5] != 0))
                             graphicsObj.DrawString(Short[Language], myFont, myBrushRed, X + 270, Y + 156);
                     }
-                    if ((pair_short & 4) != 0)
+                    if ((pair_short & SHORT3) != 0)
                     {
                         if (Wshort == true && (Split_wire[3] != 0 | Split_wire[4] != 0))
                             graphicsObj.DrawString(Short[Language], myFont, myBrushRed, X + 270, Y + 176);
@@ -369,22 +369,22 @@ namespace NetProwler
                 {
                     // In data mode the pairs are wires 1-2, 3-6, 4-5 and 7-8. These match the
                     // colour pairs drawn in display_wires.
-                    if ((pair_short & 1) != 0)
+                    if ((pair_short & SHORT1) != 0)
                     {
                         if (Wshort == true && (Split_wire[0] != 0 | Split_wire[1] != 0))
                             graphicsObj.DrawString(Short[Language], myFont, myBrushRed, X + 270, Y + 136);
                     }
-                    if ((pair_short & 2) != 0)
+                    if ((pair_short & SHORT2) != 0)
                     {
                         if (Wshort == true && (Split_wire[2] != 0 | Split_wire[5] != 0))
                             graphicsObj.DrawString(Short[Language], myFont, myBrushRed, X + 270, Y + 156);
                     }
-                    if ((pair_short & 4) != 0)
+                    if ((pair_short & SHORT3) != 0)
                     {
                         if (Wshort == true && (Split_wire[3] != 0 | Split_wire[4] != 0))
                             graphicsObj.DrawString(Short[Language], myFont, myBrushRed, X + 270, Y + 176);
                     }
-                    if ((pair_short & 8) != 0)
+                    if ((pair_short & SHORT4) != 0)
                     {
                         if (Wshort == true && (Split_wire[6] != 0 | Split_wire[7] != 0))
                             graphicsObj.DrawString(Short[Language], myFont, myBrushRed, X + 270, Y + 196);
