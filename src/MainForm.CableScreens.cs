@@ -26,11 +26,11 @@ namespace NetProwler
             graphicsObj.DrawImageUnscaledAndClipped(PhoneBlack, PhoneBlackRectangle);
             graphicsObj.DrawLine(myPen1, X, Y + 134, X + 320, Y + 134);
             graphicsObj.DrawLine(myPen1, X, Y + 37, X + 320, Y + 37);
-            graphicsObj.DrawString(Pair_1_6[(int)Language], myFont, myBrushDarkGreen, X + 5, Y + 136);
-            graphicsObj.DrawString(Pair_2_5[(int)Language], myFont, myBrushOrange, X + 5, Y + 156);
-            graphicsObj.DrawString(Pair_3_4[(int)Language], myFont, myBrushDarkBlue, X + 5, Y + 176);
+            graphicsObj.DrawString(Pair_1_6[Language], myFont, myBrushDarkGreen, X + 5, Y + 136);
+            graphicsObj.DrawString(Pair_2_5[Language], myFont, myBrushOrange, X + 5, Y + 156);
+            graphicsObj.DrawString(Pair_3_4[Language], myFont, myBrushDarkBlue, X + 5, Y + 176);
             // The voice screen shows the same RJ45 propagation value as the data-cable screen.
-            DisplayString1 = string.Format("{0} {1:f1} %", VOP[(int)Language], RJ45_NVP * 100d);
+            DisplayString1 = string.Format("{0} {1:f1} %", VOP[Language], RJ45_NVP * 100d);
             graphicsObj.DrawString(DisplayString1, myFont, myBrushBlack, X + 215, Y + 111);
             graphicsObj.DrawImageUnscaledAndClipped(BlueUPdownArrows, UPdownArrowsRectangle);
             // The button bar is filled before its icons and dividers so that they are drawn on top
@@ -73,13 +73,13 @@ namespace NetProwler
             graphicsObj.DrawLine(myPen1, X, Y + 37, X + 320, Y + 37);
             graphicsObj.DrawImageUnscaledAndClipped(BlueUPdownArrows, UPdownArrowsRectangle1);
             graphicsObj.DrawImageUnscaledAndClipped(BlueLeftRightArrows, BlueLeftRightArrowsRectangle1);
-            graphicsObj.DrawString(Option[(int)Language], myFont, myBrushDarkBlue, X + 10, Y + 120);
-            graphicsObj.DrawString(select[(int)Language], myFont, myBrushDarkBlue, X + 10, Y + 140);
-            graphicsObj.DrawString(Change[(int)Language], myFont, myBrushDarkBlue, X + 5, Y + 195);
+            graphicsObj.DrawString(Option[Language], myFont, myBrushDarkBlue, X + 10, Y + 120);
+            graphicsObj.DrawString(select[Language], myFont, myBrushDarkBlue, X + 10, Y + 140);
+            graphicsObj.DrawString(Change[Language], myFont, myBrushDarkBlue, X + 5, Y + 195);
             graphicsObj.FillRectangle(myBrushDarkRoyalBlue, X, Y + 216, 320, 24);
-            graphicsObj.DrawString(defaults[(int)Language], myFont, myBrushWhite, X + 5, Y + 219);
+            graphicsObj.DrawString(defaults[Language], myFont, myBrushWhite, X + 5, Y + 219);
             graphicsObj.DrawImageUnscaledAndClipped(SaveYellow, SaveYellowRectangle1);
-            graphicsObj.DrawString(Calibrate[(int)Language], myFont, myBrushWhite, X + 163, Y + 219);
+            graphicsObj.DrawString(Calibrate[Language], myFont, myBrushWhite, X + 163, Y + 219);
             graphicsObj.DrawImageUnscaledAndClipped(FileOpen, FileOpenRectangle);
             Draw_button_bar_dividers(ref graphicsObj);
             graphicsObj.DrawImageUnscaledAndClipped(BlueRightArrow, BlueRightArrowRectangle);
@@ -90,26 +90,26 @@ namespace NetProwler
             Draw_setup_frame(ref graphicsObj, "1/5");
             // Rows are 20 pixels apart from Y+50. Names start at X+130 and their values at X+210,
             // with the icons drawn to the left.
-            graphicsObj.DrawString(VOP[(int)Language], myFont, myBrushBlack, X + 130, Y + 50);
+            graphicsObj.DrawString(VOP[Language], myFont, myBrushBlack, X + 130, Y + 50);
             graphicsObj.DrawImageUnscaledAndClipped(RJ45Black, RJ45BlackRectangle1);
-            graphicsObj.DrawString(VOP[(int)Language], myFont, myBrushBlack, X + 130, Y + 70);
+            graphicsObj.DrawString(VOP[Language], myFont, myBrushBlack, X + 130, Y + 70);
             graphicsObj.DrawImageUnscaledAndClipped(CoaxBlackSmall, CoaxBlackSmallRectangle);
             graphicsObj.DrawString("T568A/B", myFont, myBrushBlack, X + 130, Y + 90);
-            graphicsObj.DrawString(Pair_Pin[(int)Language], myFont, myBrushBlack, X + 130, Y + 110);
+            graphicsObj.DrawString(Pair_Pin[Language], myFont, myBrushBlack, X + 130, Y + 110);
             graphicsObj.DrawImageUnscaledAndClipped(Ruler, RulerRectangle);
             graphicsObj.DrawImageUnscaledAndClipped(Power, PowerRectangle);
             graphicsObj.DrawImageUnscaledAndClipped(Clock, ClockRectangle);
             graphicsObj.DrawImageUnscaledAndClipped(Clock, ClockRectangle1);
             graphicsObj.DrawImageUnscaledAndClipped(LightBulb, LightBulbRectangle);
-            graphicsObj.DrawString(Language_Message[(int)Language], myFont, myBrushBlack, X + 130, Y + 190);
+            graphicsObj.DrawString(Language_Message[Language], myFont, myBrushBlack, X + 130, Y + 190);
             graphicsObj.DrawString("= 68.0 %", myFont, myBrushBlack, X + 210, Y + 50);
             graphicsObj.DrawString("= 83.5 %", myFont, myBrushBlack, X + 210, Y + 70);
             graphicsObj.DrawString("= T568B", myFont, myBrushBlack, X + 210, Y + 90);
-            graphicsObj.DrawString(Pair_Order_Message[(int)Language], myFont, myBrushBlack, X + 210, Y + 110);
-            graphicsObj.DrawString(Feet[(int)Language], myFont, myBrushBlack, X + 210, Y + 130);
+            graphicsObj.DrawString(Pair_Order_Message[Language], myFont, myBrushBlack, X + 210, Y + 110);
+            graphicsObj.DrawString(Feet[Language], myFont, myBrushBlack, X + 210, Y + 130);
             graphicsObj.DrawString("= 10.0 Min", myFont, myBrushBlack, X + 210, Y + 150);
             graphicsObj.DrawString("= 02.5 Min", myFont, myBrushBlack, X + 210, Y + 170);
-            graphicsObj.DrawString(Language_select[(int)Language], myFont, myBrushBlack, X + 210, Y + 190);
+            graphicsObj.DrawString(Language_select[Language], myFont, myBrushBlack, X + 210, Y + 190);
         }
 
         private void Init_setup_screen1(ref System.Drawing.Graphics graphicsObj)
@@ -144,19 +144,19 @@ namespace NetProwler
             graphicsObj.DrawString(Wire_Type ? "T568B" : "T568A", myFont, myBrushBlack, X + 30, Y + 9);
             if (Wire_Type)
             {
-                graphicsObj.DrawString(Pair_1_2[(int)Language], myFont, myBrushOrange, X + 5, Y + 136);
-                graphicsObj.DrawString(Pair_3_6[(int)Language], myFont, myBrushDarkGreen, X + 5, Y + 156);
+                graphicsObj.DrawString(Pair_1_2[Language], myFont, myBrushOrange, X + 5, Y + 136);
+                graphicsObj.DrawString(Pair_3_6[Language], myFont, myBrushDarkGreen, X + 5, Y + 156);
             }
             else
             {
-                graphicsObj.DrawString(Pair_1_2[(int)Language], myFont, myBrushDarkGreen, X + 5, Y + 136);
-                graphicsObj.DrawString(Pair_3_6[(int)Language], myFont, myBrushOrange, X + 5, Y + 156);
+                graphicsObj.DrawString(Pair_1_2[Language], myFont, myBrushDarkGreen, X + 5, Y + 136);
+                graphicsObj.DrawString(Pair_3_6[Language], myFont, myBrushOrange, X + 5, Y + 156);
             }
-            graphicsObj.DrawString(Pair_4_5[(int)Language], myFont, myBrushDarkBlue, X + 5, Y + 176);
-            graphicsObj.DrawString(Pair_7_8[(int)Language], myFont, myBrushBrown, X + 5, Y + 196);
+            graphicsObj.DrawString(Pair_4_5[Language], myFont, myBrushDarkBlue, X + 5, Y + 176);
+            graphicsObj.DrawString(Pair_7_8[Language], myFont, myBrushBrown, X + 5, Y + 196);
             // RJ45_NVP is a fraction, so it is scaled to a percentage with one decimal. For
             // example, 0.68 is shown as "68.0 %".
-            DisplayString1 = string.Format("{0} {1:f1} %", VOP[(int)Language], RJ45_NVP * 100d);
+            DisplayString1 = string.Format("{0} {1:f1} %", VOP[Language], RJ45_NVP * 100d);
             graphicsObj.DrawString(DisplayString1, myFont, myBrushBlack, X + 215, Y + 111);
             graphicsObj.DrawImageUnscaledAndClipped(BlueUPdownArrows, UPdownArrowsRectangle);
             graphicsObj.FillRectangle(myBrushDarkRoyalBlue, X, Y + 216, 320, 24);
@@ -189,24 +189,24 @@ namespace NetProwler
                 // positions those wires must match. The rows line up with the pair labels drawn at
                 // Y+136, 156 and 176 by the voice screen.
                 if (Pair_is_split(1, 7, 6, 2, 2, 7))
-                    graphicsObj.DrawString(Split[(int)Language], myFont, myBrushRed, X + 260, Y + 136);
+                    graphicsObj.DrawString(Split[Language], myFont, myBrushRed, X + 260, Y + 136);
                 if (Pair_is_split(2, 6, 5, 3, 3, 6))
-                    graphicsObj.DrawString(Split[(int)Language], myFont, myBrushRed, X + 260, Y + 156);
+                    graphicsObj.DrawString(Split[Language], myFont, myBrushRed, X + 260, Y + 156);
                 if (Pair_is_split(3, 5, 4, 4, 4, 5))
-                    graphicsObj.DrawString(Split[(int)Language], myFont, myBrushRed, X + 260, Y + 176);
+                    graphicsObj.DrawString(Split[Language], myFont, myBrushRed, X + 260, Y + 176);
             }
             else
             {
                 // Data mode checks four pairs, on rows Y+136 to Y+196, in the same order as the
                 // cable screen's pair labels.
                 if (Pair_is_split(0, 2, 1, 1, 1, 2))
-                    graphicsObj.DrawString(Split[(int)Language], myFont, myBrushRed, X + 260, Y + 136);
+                    graphicsObj.DrawString(Split[Language], myFont, myBrushRed, X + 260, Y + 136);
                 if (Pair_is_split(2, 6, 5, 3, 3, 6))
-                    graphicsObj.DrawString(Split[(int)Language], myFont, myBrushRed, X + 260, Y + 156);
+                    graphicsObj.DrawString(Split[Language], myFont, myBrushRed, X + 260, Y + 156);
                 if (Pair_is_split(3, 5, 4, 4, 4, 5))
-                    graphicsObj.DrawString(Split[(int)Language], myFont, myBrushRed, X + 260, Y + 176);
+                    graphicsObj.DrawString(Split[Language], myFont, myBrushRed, X + 260, Y + 176);
                 if (Pair_is_split(6, 8, 7, 7, 7, 8))
-                    graphicsObj.DrawString(Split[(int)Language], myFont, myBrushRed, X + 260, Y + 196);
+                    graphicsObj.DrawString(Split[Language], myFont, myBrushRed, X + 260, Y + 196);
             }
         }
 
@@ -240,7 +240,7 @@ namespace NetProwler
         private void display_split_wires(ref System.Drawing.Graphics graphicsObj)
         {
             Setup_split_wire_positions();
-            DisplayString1 = string.Format("{0}        {1}", Pairs_Found[(int)Language], No_Remote[(int)Language]);
+            DisplayString1 = string.Format("{0}        {1}", Pairs_Found[Language], No_Remote[Language]);
             graphicsObj.DrawString(DisplayString1, myFont, myBrushBlack, X + 10, Y + 38);
 
             // Digits are grouped by pair: 15 pixels within a pair and 20 between pairs. This is

@@ -297,7 +297,7 @@ namespace NetProwler
         public virtual void updateTXInfo(int dataSize, float time)
         {
             if (isAbort) return;
-            float tp = (float)(((float)dataSize) / 1024.0 / 1024.0 * 8.0 / (float)time);
+            float tp = (float)(((float)dataSize) / 1024.0 / 1024.0 * 8.0 / time);
 
             base.Invoke(new MethodInvoker(delegate ()
             {
@@ -625,12 +625,12 @@ namespace NetProwler
 
 
 
-                            iTextSharp.text.pdf.PdfPCell header = new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase(Test_Name[(int)Language] + " " + TestName.Text));
+                            iTextSharp.text.pdf.PdfPCell header = new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase(Test_Name[Language] + " " + TestName.Text));
                             header.Colspan = 3;
                             header.HorizontalAlignment = 1; //0=Left, 1=Centre, 2=Right
                             table.AddCell(header);
 
-                            table.AddCell(Device_Name[(int)Language]);
+                            table.AddCell(Device_Name[Language]);
                             table.AddCell("IP");
                             table.AddCell("MAC");
 
@@ -678,12 +678,12 @@ namespace NetProwler
                         table.SpacingBefore = 20f;
                         table.SpacingAfter = 30f;
 
-                        iTextSharp.text.pdf.PdfPCell header = new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase(Test_Name[(int)Language] + " " + TestName.Text));
+                        iTextSharp.text.pdf.PdfPCell header = new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase(Test_Name[Language] + " " + TestName.Text));
                         header.Colspan = 3;
                         header.HorizontalAlignment = 1; //0=Left, 1=Centre, 2=Right
                         table.AddCell(header);
 
-                        table.AddCell(Device_Name[(int)Language]);
+                        table.AddCell(Device_Name[Language]);
                         table.AddCell("IP");
                         table.AddCell("MAC");
                         doc.Add(table);
@@ -785,7 +785,7 @@ namespace NetProwler
             {
                 panel1.DrawToBitmap(bmpScreenshot, bounds);
                 if (ListSelectValue.Visible) ListSelectValue.DrawToBitmap(bmpScreenshot, ListSelectValue.Bounds);
-                using Graphics g1 = Graphics.FromImage((Image)bmpScreenshot);
+                using Graphics g1 = Graphics.FromImage(bmpScreenshot);
                 // Draws the top, left and right border lines down to y 217. There is no bottom
                 // line.
                 g1.DrawLine(myPen5,1,1,319,1);
