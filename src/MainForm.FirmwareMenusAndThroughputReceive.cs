@@ -900,7 +900,6 @@ namespace NetProwler
                 catch (ObjectDisposedException)
                 {
                     System.Diagnostics.Debugger.Log(0, "1", "\nControl: Socket has been closed\n");
-                    string str = "\nControl: Socket has been closed\n";
                 }
                 catch (SocketException se)
                 {
@@ -909,7 +908,7 @@ namespace NetProwler
             }
         }
 
-        public void WaitForData1()
+        public void WaitForTCPData()
         {
             if (dataSock != null)
             {
@@ -932,7 +931,6 @@ namespace NetProwler
                 catch (ObjectDisposedException)
                 {
                     System.Diagnostics.Debugger.Log(0, "1", "\nOnDataTCPReceived: Socket has been closed\n");
-                    string str = "\nOnDataTCPReceived: Socket has been closed\n";
                 }
                 catch (SocketException se)
                 {
@@ -941,7 +939,7 @@ namespace NetProwler
             }
         }
 
-        public void WaitForData2()
+        public void WaitForUDPData()
         {
             if (serverSocket != null)
             {
@@ -964,7 +962,6 @@ namespace NetProwler
                 catch (ObjectDisposedException)
                 {
                     System.Diagnostics.Debugger.Log(0, "1", "\nOnDataUDPReceived: Socket has been closed\n");
-                    string str = "\nOnDataTCPReceived: Socket has been closed\n";
                 }
                 catch (SocketException se)
                 {
@@ -995,14 +992,13 @@ namespace NetProwler
                 if ((iRx > 0) && (Packet_count < pktCount) && (throughput == true))
                 {
                     updateRXData(Packet_count);
-                    WaitForData1();
+                    WaitForTCPData();
                 }
 
             }
             catch (ObjectDisposedException)
             {
                 System.Diagnostics.Debugger.Log(0, "1", "\nOnDataTCPReceived: Socket has been closed\n");
-                string str = "\nOnDataTCPReceived: Socket has been closed\n";
             }
             catch (SocketException se)
             {
@@ -1028,14 +1024,13 @@ namespace NetProwler
                 if ((Packet_count < pktCount) && (throughput == true))
                 {
                     updateRXData(Packet_count);
-                    WaitForData2();
+                    WaitForUDPData();
                 }
 
             }
             catch (ObjectDisposedException)
             {
                 System.Diagnostics.Debugger.Log(0, "1", "\nOnDataUDPReceived: Socket has been closed\n");
-                string str = "\nOnDataUDPReceived: Socket has been closed\n";
             }
             catch (SocketException se)
             {
@@ -1090,11 +1085,11 @@ namespace NetProwler
                     case (byte)ProwlerDefines.CMD_MANUAL_THRPUT_INFO:
                         if (!isAbort)
                         {
-                            int packetCount2 = BitConverter.ToInt32(RX_PKT, 1);
+                            int rxDataSize = BitConverter.ToInt32(RX_PKT, 1);
                             // The duration is read from offset 7, leaving bytes 5 and 6 unread.
                             // Dividing by 10 treats it as tenths of a second.
                             int duration = BitConverter.ToInt16(RX_PKT, 7);
-                            updateRXInfo(packetCount2, duration / 10.0f);
+                            updateRXInfo(rxDataSize, duration / 10.0f);
                             sendThroughputInfoAck();
                         }
                         break;
@@ -1172,7 +1167,6 @@ namespace NetProwler
             catch (ObjectDisposedException)
             {
                 System.Diagnostics.Debugger.Log(0, "1", "\nControl: Socket has been closed\n");
-                string str = "\nControl: Socket has been closed\n";
             }
             catch (SocketException se)
             {
@@ -1401,7 +1395,7 @@ namespace NetProwler
                 // counted. For example, 10 KB with 1000-byte packets gives 10240 / 1000 + 1 = 11.
                 pktCount = (totalDataSize * 1024) / packetSize + 1;
 
-                WaitForData1();
+                WaitForTCPData();
             }
             catch (Exception e)
             {
@@ -1420,7 +1414,7 @@ namespace NetProwler
                 Packet_count = 0;
                 pktCount = (totalDataSize * 1024) / packetSize + 1;
 
-                WaitForData2();
+                WaitForUDPData();
 
             }
             catch (Exception e)

@@ -597,9 +597,7 @@ namespace NetProwler
         {
             // The result is decided entirely by whether the bootloader HID device can be located;
             // no other failure path exists here, so callers see only ERR_SUCCESS or ERR_OPEN.
-            int result = ERR_SUCCESS;
-            result = GetBootloaderHidDevice() ? ERR_SUCCESS : ERR_OPEN;
-            return result;
+            return GetBootloaderHidDevice() ? ERR_SUCCESS : ERR_OPEN;
         }
         #endregion OpenConnection
 
@@ -610,11 +608,10 @@ namespace NetProwler
         /// <returns>Success.</returns>
         public int CloseConnection()
         {
-            int result = ERR_SUCCESS;
             // Closing only drops the reference to the HID device and always reports success. Any
             // later read or write looks the device up again through GetBootloaderHidDevice.
             BootloaderHIDDevice = null;
-            return result;
+            return ERR_SUCCESS;
         }
         #endregion CloseConnection
 
