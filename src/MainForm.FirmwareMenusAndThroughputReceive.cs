@@ -472,7 +472,7 @@ namespace NetProwler
            
             int i;
             
-            float xpos, ypos, tmp_ypos, tmp_xpos;
+            float caption_gap, ypos, image_x, tmp_xpos;
             
             SaveFileDialog save_pdf = new SaveFileDialog();
             
@@ -506,11 +506,11 @@ namespace NetProwler
                 document.Open();
 
 
-                tmp_ypos = 10;
+                image_x = 10;
                 tmp_xpos = 10;
 
                 ypos = 160;
-                xpos = 20;
+                caption_gap = 20;
 
                 int image_count = 0;
 
@@ -527,57 +527,57 @@ namespace NetProwler
                         // new page starts and the counter resets.
                         if (image_count == 3)
                         {
-                            tmp_ypos = 10;
+                            image_x = 10;
                             tmp_xpos = 10;
                             
                             ypos = 355;
-                            xpos = 195;
+                            caption_gap = 195;
                         }
                         else if (image_count == 6)
                         {
                             
-                            tmp_ypos = 10;
+                            image_x = 10;
                             tmp_xpos = 10;
 
                             ypos = 545;
-                            xpos = 190;
+                            caption_gap = 190;
                         }
                         else if (image_count == 9)
                         {
                           
-                            tmp_ypos = 10;
+                            image_x = 10;
                             tmp_xpos = 10;
 
                             ypos = 735;
-                            xpos = 190;
+                            caption_gap = 190;
                         }
                         else if (image_count == 12)
                         {
                             document.NewPage();
                             image_count = 0;    //restart counting
                             
-                            tmp_ypos = 10;
+                            image_x = 10;
                             tmp_xpos = 10;
                             ypos = 160;
-                            xpos = 20;
+                            caption_gap = 20;
                         }
 
   						get_next_image((byte)i);
 
                         iTextSharp.text.Image gif = iTextSharp.text.Image.GetInstance(Path.GetFullPath("temp.jpg"));
                         gif.ScaleToFit(180f, 270f);
-                        // SetAbsolutePosition takes x then y from the bottom. Here tmp_ypos is the
+                        // SetAbsolutePosition takes x then y from the bottom. Here image_x is the
                         // horizontal column (10, 215, 420) and ypos is converted to a bottom-up y.
                         // For example, row 1 on Letter (792 pt) gives 792 - 160 = 632.
-                        gif.SetAbsolutePosition(tmp_ypos, document.PageSize.Height - ypos);
+                        gif.SetAbsolutePosition(image_x, document.PageSize.Height - ypos);
                         document.Add(gif);
 
 
                         Paragraph text = new Paragraph(TestName.Text);
-                        // For the first text in a row, xpos is the vertical gap that pushes the
+                        // For the first text in a row, caption_gap is the vertical gap that pushes the
                         // caption down under that row. After one caption it is set to 0, so later
                         // captions in the row only move sideways through tmp_xpos.
-                        text.SpacingBefore = xpos;
+                        text.SpacingBefore = caption_gap;
                         text.IndentationLeft = tmp_xpos;
                         text.SetLeading(0.0f, 0.0f);
 
@@ -585,9 +585,9 @@ namespace NetProwler
                         document.Add(text);
 
                         // The column pitch is 205 pt: an image up to 180 pt wide plus a 25 pt gap.
-                        tmp_ypos += 205;
+                        image_x += 205;
                         tmp_xpos += 205;
-                        xpos = 0f;
+                        caption_gap = 0f;
                         image_count += 1;
                        
                     }

@@ -356,12 +356,13 @@ namespace NetProwler
 
 
          /// <summary>
-         /// Sets myPenMulti to the colour of one conductor and returns 1 or 0 as the split flag for
-         /// that wire. The caller must use the pen after this call, because each call replaces it.
+         /// Sets myPenMulti to the colour of one conductor and returns 1 when that wire is a striped
+         /// (white) conductor, else 0. The caller must use the pen after this call, because each
+         /// call replaces it.
          /// </summary>
          private byte Select_color(byte wire)
          {
-                byte split = 0;
+                byte striped = 0;
 
                 if (Voice_mode)
                 {
@@ -372,32 +373,32 @@ namespace NetProwler
                     {
                         case 1:
                                 myPenMulti = new System.Drawing.Pen(Color.DarkGreen, 4);
-                                split = 1;
+                                striped = 1;
                         break;
 
                         case 2:
                                 myPenMulti = new System.Drawing.Pen(Color.Orange, 4);
-                                split = 1;
+                                striped = 1;
                         break;
 
                         case 3:
                                 myPenMulti = new System.Drawing.Pen(Color.Blue, 4);
-                                split = 0;
+                                striped = 0;
                         break;
 
                         case 4:
                                 myPenMulti = new System.Drawing.Pen(Color.Blue, 4);
-                                split = 1;
+                                striped = 1;
                         break;
 
                         case 5:
                                 myPenMulti = new System.Drawing.Pen(Color.Orange, 4);
-                                split = 0;
+                                striped = 0;
                         break;
 
                         case 6:
                                 myPenMulti = new System.Drawing.Pen(Color.DarkGreen, 4);
-                                split = 0;
+                                striped = 0;
                         break;
 
                     }
@@ -406,7 +407,7 @@ namespace NetProwler
                 {
 
                     // In data mode the switch is on the wire number itself (1 to 8). Any other
-                    // value keeps the previous pen, and the split flag stays 0.
+                    // value keeps the previous pen, and the striped flag stays 0.
                     switch (wire)
                     {
                         case 1:
@@ -414,45 +415,45 @@ namespace NetProwler
                                 // Blue (4, 5) and brown (7, 8) do not change.
                                 if(Wire_Type) myPenMulti = new System.Drawing.Pen(Color.Orange, 4);
                                 else myPenMulti = new System.Drawing.Pen(Color.DarkGreen, 4);
-                                split = 1;
+                                striped = 1;
                         break;
 
                         case 2:
                                 if(Wire_Type) myPenMulti = new System.Drawing.Pen(Color.Orange, 4);
                                 else myPenMulti = new System.Drawing.Pen(Color.DarkGreen, 4);
-                                split = 0;
+                                striped = 0;
                         break;
 
                         case 3:
                                 if(Wire_Type) myPenMulti = new System.Drawing.Pen(Color.DarkGreen, 4);
                                 else myPenMulti = new System.Drawing.Pen(Color.Orange, 4);
-                                split = 1;
+                                striped = 1;
                         break;
 
                         case 4:
                                 myPenMulti = new System.Drawing.Pen(Color.Blue, 4);
-                                split = 0;
+                                striped = 0;
                         break;
 
                         case 5:
                                 myPenMulti = new System.Drawing.Pen(Color.Blue, 4);
-                                split = 1;
+                                striped = 1;
                         break;
 
                         case 6:
                                 if(Wire_Type) myPenMulti = new System.Drawing.Pen(Color.DarkGreen, 4);
                                 else myPenMulti = new System.Drawing.Pen(Color.Orange, 4);
-                                split = 0;
+                                striped = 0;
                         break;
 
                         case 7:
                                 myPenMulti = new System.Drawing.Pen(Color.Brown, 4);
-                                split = 1;
+                                striped = 1;
                         break;
 
                         case 8:
                                 myPenMulti = new System.Drawing.Pen(Color.Brown, 4);
-                                split = 0;
+                                striped = 0;
                         break;
                     }
 
@@ -462,7 +463,7 @@ namespace NetProwler
                 // also gets them.
                 myPenMulti.EndCap = LineCap.Round; 
                 myPenMulti.StartCap = LineCap.Round;
-                return split;
+                return striped;
         }
 
 
