@@ -512,13 +512,13 @@ namespace NetProwler
         /// entry's Language index is noted beside it.
         /// </summary>
         private string[] Length = {
-            #region DeviceManagerStrings
+            #region LengthStrings
             "Length",		//0
 			"Longitud",		//1
 			"Longueur",		//2
 			"Länge",		//3
 			"Lunghezza",	//4
-            #endregion DeviceManagerStrings
+            #endregion LengthStrings
 	};
 
         private byte[] buffer;
