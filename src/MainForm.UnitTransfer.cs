@@ -28,7 +28,7 @@ namespace NetProwler
 
             try
             {
-                buffer1 = new Byte[MyHid.Capabilities.InputReportByteLength - 1 + 1];
+                buffer1 = new Byte[MyHid.Capabilities.InputReportByteLength];
                 Hid.InputReportViaInterruptTransfer input_reports = new Hid.InputReportViaInterruptTransfer();
                 input_reports.Read(hidHandle, readHandle, writeHandle, ref myDeviceDetected, ref buffer1, ref status);
                 if (status)
@@ -57,7 +57,7 @@ namespace NetProwler
 
             try
             {
-                buffer1 = new Byte[MyHid.Capabilities.InputReportByteLength - 1+1];
+                buffer1 = new Byte[MyHid.Capabilities.InputReportByteLength];
                 Hid.InputReportViaInterruptTransfer input_reports = new Hid.InputReportViaInterruptTransfer();
                 input_reports.Read(hidHandle, readHandle, writeHandle, ref myDeviceDetected, ref buffer1, ref status);
                 if (status)
