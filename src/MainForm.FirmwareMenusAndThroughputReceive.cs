@@ -1382,7 +1382,7 @@ namespace NetProwler
             }
         }
 
-        public virtual void receiveTCPData()
+        public void receiveTCPData()
         {
             try
             {
@@ -1405,7 +1405,7 @@ namespace NetProwler
             }
         }
 
-        public virtual void receiveUDPData()
+        public void receiveUDPData()
         {
             try
             {

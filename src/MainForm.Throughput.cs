@@ -12,7 +12,7 @@ namespace NetProwler
 {
     public partial class MainForm : System.Windows.Forms.Form
     {
-        public virtual void sendTCPData()
+        public void sendTCPData()
         {
             try
             {
@@ -53,7 +53,7 @@ namespace NetProwler
                 MessageBox.Show(str);
             }
         }
-        public virtual void sendUDPData()
+        public void sendUDPData()
         {
             try
             {
@@ -87,7 +87,7 @@ namespace NetProwler
 
         }
 
-        public virtual void sendThroughputStop()
+        public void sendThroughputStop()
         {
             byte[] data = { (byte)TP_COMMAND.CMD_Stop };
             try
@@ -108,7 +108,7 @@ namespace NetProwler
             }
         }
 
-        public virtual void abort()
+        public void abort()
         {
             // Set before anything else so late result callbacks are ignored while the sockets
             // close.
@@ -135,7 +135,7 @@ namespace NetProwler
 
         }
 
-        public virtual void start()
+        public void start()
         {
 
 
@@ -205,7 +205,7 @@ namespace NetProwler
             }
         }
 
-        public virtual void stop()
+        public void stop()
         {
             // Invoke blocks until the UI thread runs the delegate, so calling stop from the UI
             // thread works. Calling it from a worker waits on the UI.
@@ -219,7 +219,7 @@ namespace NetProwler
             throughput = false;
         }
 
-        public virtual void updateRXData(int size)
+        public void updateRXData(int size)
         {
 
 
@@ -234,7 +234,7 @@ namespace NetProwler
                     rxPercent.Text = string.Format("{0} %", percentage);
                 }));
         }
-        public virtual void updateTXData(int size)
+        public void updateTXData(int size)
         {
             base.Invoke(new MethodInvoker(delegate ()
             {
@@ -247,7 +247,7 @@ namespace NetProwler
             }));
         }
 
-        public virtual int PacketSize
+        public int PacketSize
         {
             set
             {
@@ -268,7 +268,7 @@ namespace NetProwler
         /// labels. The label names are swapped relative to the data direction, so keep the pairing
         /// when editing.
         /// </summary>
-        public virtual void updateRXInfo(int dataSize, float time)
+        public void updateRXInfo(int dataSize, float time)
         {
             // Results that arrive after an abort are dropped so the cleared fields stay empty.
             if (isAbort) return;
@@ -294,7 +294,7 @@ namespace NetProwler
             }));
         }
 
-        public virtual void updateTXInfo(int dataSize, float time)
+        public void updateTXInfo(int dataSize, float time)
         {
             if (isAbort) return;
             float tp = (float)(((float)dataSize) / 1024.0 / 1024.0 * 8.0 / time);
@@ -319,7 +319,7 @@ namespace NetProwler
             this.stop();
         }
 
-        public virtual void sendThroughputInfoAck()
+        public void sendThroughputInfoAck()
         {
             byte[] data = { (byte)TP_COMMAND.CMD_Result_Ack };
             try
@@ -337,7 +337,7 @@ namespace NetProwler
             }
         }
 
-        public virtual void sendThroughputStartAck()
+        public void sendThroughputStartAck()
         {
             byte[] data = { (byte)TP_COMMAND.CMD_Start_Ack };
             try
@@ -356,7 +356,7 @@ namespace NetProwler
 
         }
 
-        public virtual void sendThroughputStopAck()
+        public void sendThroughputStopAck()
         {
             byte[] data = { (byte)TP_COMMAND.CMD_Stop_Ack };
             try
@@ -375,7 +375,7 @@ namespace NetProwler
 
         }
 
-        public virtual void startThroughput()
+        public void startThroughput()
         {
             MemoryStream Memorystreamdata = new MemoryStream();
             using (BinaryWriter binarywriter = new BinaryWriter(Memorystreamdata))
@@ -405,7 +405,7 @@ namespace NetProwler
             }
         }
 
-        public virtual void abortThroughput()
+        public void abortThroughput()
         {
             byte[] data = { (byte)TP_COMMAND.CMD_Abort };
             try
@@ -423,7 +423,7 @@ namespace NetProwler
             }
         }
 
-        public virtual void sendWiFiConfig(byte[] config)
+        public void sendWiFiConfig(byte[] config)
         {
             // Config and LED commands share the control socket with the test, so they are refused
             // while a test runs.
@@ -465,7 +465,7 @@ namespace NetProwler
         {
         }
 
-        public virtual void sendLEDlevel(sbyte level)
+        public void sendLEDlevel(sbyte level)
         {
             if (throughput) return;
             TX_LED_PKT[1] = level;
